@@ -517,7 +517,7 @@ namespace PacketData.Model
             {
                 if (shortPreamble == other.shortPreamble)
                 {
-                    return PlcpInfoHelpers.EqualsFieldsWith(this, other, null);
+                    return PlcpInfoHelpers.EqualsFieldsWith(comp, this, other, null);
                 }
                 else
                 {
