@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Microsoft.FSharp.Core;
-using PacketData.Utility.Bindings;
+using static PacketData.Utility.Bindings;
 using Excpt = PacketData.Model.Exceptions;
 using PcapHeader = PacketData.Model.Pcap.Header;
 using PD = PacketData.Model.PacketDescriptor;
@@ -132,6 +132,14 @@ namespace PacketData.Parser
                     throw new Excpt.UnsupportedPacketLinkTypeException("Unsupported header type", FSharpOption<Exception>.None);
             }
             return parser(source, pd);
+        }
+
+        /// <summary>
+        /// Skips what is left of the record, so the reader stands at the next record header.
+        /// </summary>
+        public static Tuple<PD, BReader> parsePcapPacketFooter(PD pd, BReader source)
+        {
+            return PcapHelper.skipToEndOfRecord(pd, source, 0, false);
         }
     }
 }

@@ -262,5 +262,13 @@ namespace PacketData.Parser
                     return new Tuple<PacketDescriptor, IByteReader>(new PacketDescriptor(), source);
             }
         }
+
+        /// <summary>
+        /// Skips what is left of the block: padding, options and the trailing block length.
+        /// </summary>
+        public static Tuple<PacketDescriptor, IByteReader> parsePcapNgPacketFooter(PacketDescriptor pd, IByteReader source)
+        {
+            return PcapHelper.skipToEndOfRecord(pd, source, 0, false);
+        }
     }
 }

@@ -13,6 +13,15 @@ namespace PacketData.Parser
   public static partial class PeekParser
   {
       /// <summary>
+      /// The rate in Mbps at which the packet's bits went out in the time the header gives in
+      /// microseconds; 0 where no time is given.
+      /// </summary>
+      internal static float calculateRate(ushort packetLength, uint durationUs)
+      {
+          return durationUs == 0 ? 0.0f : packetLength * 8.0f / durationUs;
+      }
+
+      /// <summary>
       /// Reads a v2 header of fixed layout and consumes 55 bytes in all. The parser offset moves by
       /// the header-length field instead, so the reader position and the offset can differ.
       /// </summary>

@@ -37,5 +37,14 @@ namespace PacketData.Parser
 
             return new Tuple<PacketDescriptor, IByteReader>(PpiParserHelper.populatePacketDescriptor(details, pd), source);
         }
+
+        /// <summary>
+        /// Marks the record unparseable and reads to its end; bytesRead is what the caller has
+        /// already read of the packet beyond the parser offset.
+        /// </summary>
+        public static Tuple<PacketDescriptor, IByteReader> readUntilEndOfUnParseablePacket(IByteReader source, PacketDescriptor pd, int bytesRead)
+        {
+            return PcapHelper.skipToEndOfRecord(pd, source, bytesRead, true);
+        }
     }
 }

@@ -20,7 +20,7 @@ namespace PacketData.Parser
       public static Tuple<PacketDescriptor, IByteReader> parsePrismPacket(IByteReader source, PacketDescriptor pd)
       {
           // Get the header, which is initialized to default values for the PRISM_800
-          PrismHeader.PrismHeader header = PrismHeader.defaultHeader;
+          PrismHeader.Header header = PrismHeader.defaultHeader;
 
           // Parse the first fields of the header - these are constant
           header = PrismParserHelper.parseBaseHeader(source, header);

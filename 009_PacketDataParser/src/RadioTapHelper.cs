@@ -238,7 +238,7 @@ namespace PacketData.Parser
             int idx = (int)rateFrom8bitUnsigned & 0x7F;
             if (isMcsRate && idx < 32)
             {
-                return McsTable.GetSpeed(McsTable.Ht20Mhz, idx, idx >> 3, false);
+                return McsTable.GetSpeed(McsTable.Ht20Mhz, idx % 8, idx >> 3, false);
             }
             return (float)rth.dataRateMbps / 2;
         }

@@ -2,13 +2,25 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using PacketData.Model;
 using PacketData.Utility;
-using RadioTapEnums;
+using static PacketData.Parser.RadioTapEnums;
 using System;
 
 namespace PacketData.Parser
 {
     public static class RadioTapParser
     {
+        /// <summary>
+        /// Reads the radiotap header into the descriptor's PLCP values and moves the navigation past
+        /// the header.
+        /// </summary>
+        public static Tuple<PacketDescriptor, IByteReader> parseRadioTapPacket(IByteReader source, PacketDescriptor pd)
+        {
+            var rth = parseRadioTapHeader(source);
+            RadioTapHelper.populatePacketDescriptor(rth, pd);
+            PcapHelper.advanceNavigation(pd, rth.radiotapTotalLength);
+            return new Tuple<PacketDescriptor, IByteReader>(pd, source);
+        }
+
         /// <summary>
         /// Returns the header with its offset advanced past the field, reading from source as a
         /// side effect.
@@ -31,9 +43,9 @@ namespace PacketData.Parser
                     return RadioTapHelper.parseChannel(source, rth);
                 case RadioTapFields.FHSS:
                     return RadioTapHelper.skipBytesWithAlignment(source, 1, 2, rth);
-                case RadioTapFields.DBM_ANTSIGNAL:
+                case RadioTapFields.DBM_ANTENNA_SIGNAL:
                     return RadioTapHelper.parseDbmAntennaSignal(source, rth);
-                case RadioTapFields.DBM_ANTNOISE:
+                case RadioTapFields.DBM_ANTENNA_NOISE:
                     return RadioTapHelper.skipBytesWithAlignment(source, 1, 1, rth);
                 case RadioTapFields.LOCK_QUALITY:
                     return RadioTapHelper.skipBytesWithAlignment(source, 2, 2, rth);
@@ -45,9 +57,9 @@ namespace PacketData.Parser
                     return RadioTapHelper.skipBytesWithAlignment(source, 1, 1, rth);
                 case RadioTapFields.ANTENNA:
                     return RadioTapHelper.skipBytesWithAlignment(source, 1, 1, rth);
-                case RadioTapFields.DB_ANTSIGNAL:
+                case RadioTapFields.DB_ANTENNA_SIGNAL:
                     return RadioTapHelper.parseDbAntennaSignal(source, rth);
-                case RadioTapFields.DB_ANTNOISE:
+                case RadioTapFields.DB_ANTENNA_NOISE:
                     return RadioTapHelper.skipBytesWithAlignment(source, 1, 1, rth);
                 case RadioTapFields.RX_FLAGS:
                     return RadioTapHelper.skipBytesWithAlignment(source, 2, 2, rth);
@@ -59,12 +71,12 @@ namespace PacketData.Parser
                     return RadioTapHelper.skipBytesWithAlignment(source, 1, 1, rth);
                 case RadioTapFields.XCHANNEL:
                     return RadioTapHelper.parseXChannel(source, rth);
-                case RadioTapFields.MCS:
+                case RadioTapFields.HT_MCS:
                     return RadioTapHelper.parseHtMcs(source, rth);
-                case RadioTapFields.A_MPDU:
+                case RadioTapFields.AMPDU_STATUS:
                     // Four bytes of content but aligned on 8, unlike the other skips.
                     return RadioTapHelper.skipBytesWithAlignment(source, 4, 8, rth);
-                case RadioTapFields.VHT:
+                case RadioTapFields.VHT_MCS:
                     return RadioTapHelper.parseVhtMcs(source, rth);
                 default:
                     // A value not listed means the mask produced an unsupported field, so parsing
