@@ -1,0 +1,22 @@
+using System.Diagnostics;
+
+namespace PacketEngine
+{
+    public enum LogType
+    {
+        Info,
+        Warning,
+        Error
+    }
+
+    /// <summary>
+    /// Writes the engine's log lines to the trace listeners.
+    /// </summary>
+    public static class Logging
+    {
+        public static void SimpleLog(LogType type, string message)
+        {
+            Trace.WriteLine(type + ": " + message, "PacketEngine");
+        }
+    }
+}
