@@ -275,6 +275,21 @@ namespace PacketData.Postprocessor
         internal PacketEngine.Interfaces.IProgressNotifier notifier;
         internal double minimum;
         internal double maximum;
+
+        public ProgressHandler(PacketEngine.Interfaces.IProgressNotifier notifier, double minimum, double maximum)
+        {
+            this.notifier = notifier;
+            this.minimum = minimum;
+            this.maximum = maximum;
+        }
+
+        /// <summary>
+        /// Maps a fraction of the current stage into the band [minimum, maximum] and reports it.
+        /// </summary>
+        public void Report(double fraction)
+        {
+            this.notifier.Report((float)(this.minimum + fraction * (this.maximum - this.minimum)));
+        }
     }
 
 }

@@ -22,6 +22,21 @@ namespace PacketData.Postprocessor
         {
         }
 
+        /// <summary>
+        /// Progress runs in percent: the access points take the first half, then the packet
+        /// collection, the address resolution and the final list take the bands up to 70, 90 and
+        /// 100.
+        /// </summary>
+        public Postprocessor(IRetriever retriever, IProgressNotifier progressNotifier)
+        {
+            this.retriever = retriever;
+            this.progressNotifier = progressNotifier;
+            this.progress = new ProgressHandler(progressNotifier, 0, 50);
+            this.PACKET_COLLECTION_PROGRESS_MAX = 70;
+            this.PACKET_UNRESOLVED_PROGRESS_MAX = 90;
+            this.PACKET_TO_LIST_PROGRESS_MAX = 100;
+        }
+
         internal IRetriever retriever;
         internal IProgressNotifier progressNotifier;
         internal int PACKET_COLLECTION_PROGRESS_MAX;
