@@ -3,15 +3,11 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Services;
 using RalnoVan.Shared;
 using RalnoVan.Shared.CoreWiFi;
-using RalnoVan.Shared.Utilities;
 using RalnoVan.UnilyticsLogger;
 using RalnoVan.WiFi;
-using RalnoVan.WiFi.ViewModels;
 using ParserLibInterface;
-using static RalnoVan.WiFi.WiFiConstants;
 
 namespace PacketModel
 {

@@ -16,5 +16,21 @@ namespace PacketModel
     public string ItsName { get; }
     public int ItsPriority { get; }
     public float ItsValue { get; }
+
+    public FsharpProgressNotifier(ProgressNotifier notifier)
+    {
+      this.ItsFsharpNotifier = notifier;
+      this.ItsName = notifier.ItsName;
+      this.ItsPriority = notifier.ItsPriority;
+      this.ItsActiveFlag = true;
+    }
+
+    /// <summary>
+    /// Hands the engine's progress on to the program's notifier.
+    /// </summary>
+    public void Report(float value)
+    {
+      this.ItsFsharpNotifier.ItsValue = value;
+    }
   }
 }

@@ -10,7 +10,6 @@ using RalnoVan.WiFi;
 using ParserLibInterface;
 using static Infrastructure.Enums.TreepieTypeEnum;
 using static Infrastructure.Services.IEEE80211FrameSupertypeEnumeration;
-using static RalnoVan.WiFi.ColorTheme;
 
 namespace PacketModel
 {

@@ -51,5 +51,22 @@ namespace PacketModel
         /// Guards tree state that event handlers and background work may touch together.
         /// </summary>
         private readonly object _lock;
+
+        public void OnImportsSatisfied()
+        {
+            _packetFriendlyNameLookup = new PacketFriendlyNameLookup();
+        }
+
+        /// <summary>
+        /// Ends the tree's subscriptions and any background work.
+        /// </summary>
+        public void Dispose()
+        {
+            _tokenParserProgressUpdate?.Dispose();
+            _tokenTreeSetCompleted?.Dispose();
+            _tokenApAddCompleted?.Dispose();
+            _tokenWirelessPropertiesUpdated?.Dispose();
+            _cancelToken?.Cancel();
+        }
     }
 }

@@ -7,7 +7,6 @@ namespace PacketModel
     using PacketData.Postprocessor;
     using ParserLibInterface;
     using Infrastructure;
-    using Infrastructure.Events;
     using Infrastructure.Interfaces;
     using Packet = ParserLibInterface.IPacketDescriptor;
 
@@ -18,5 +17,16 @@ namespace PacketModel
         /// Parser that the opener hands capture files to; assigned once and never replaced.
         /// </summary>
         private readonly PacketParser _packetParser;
+
+        [ImportingConstructor]
+        public PacketCaptureFileOpener(PacketParser packetParser)
+        {
+            _packetParser = packetParser;
+        }
+
+        public System.Threading.Tasks.Task OpenCaptureFileAsync(string filePath)
+        {
+            return _packetParser.ParseFileAsync(filePath);
+        }
     }
 }

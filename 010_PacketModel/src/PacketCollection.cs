@@ -22,5 +22,15 @@ namespace PacketModel
     /// </summary>
     public IList<IPacketDescriptor> ItsPackets { get; internal set; }
     public DateTime ItsStartTime { get; set; }
+
+    public IEnumerator<IPacketDescriptor> GetEnumerator()
+    {
+      return this.ItsPackets.GetEnumerator();
+    }
+
+    IEnumerator IEnumerable.GetEnumerator()
+    {
+      return this.GetEnumerator();
+    }
   }
 }

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using RalnoVan.Infrastructure;
-using RalnoVan.Infrastructure.Enums;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Shared;
 using RalnoVan.Shared.CoreWiFi;
@@ -11,8 +13,6 @@ using RalnoVan.WiFi;
 using RalnoVan.WiFi.Services;
 using PacketModel.Interfaces;
 using ParserLibInterface;
-using static RalnoVan.Infrastructure.Services.ClientIdentificationStatus;
-using static PacketModel.EditablePropertyWrapper;
 
 namespace PacketModel
 {
@@ -73,5 +73,74 @@ namespace PacketModel
     public PacketCollection ItsWorkingPacketCollection { get; private set; }
     public PacketCollection ItsWorkingPacketCollectionAtCurrentDepth { get; private set; }
     public IPacketDescriptor ItsSelectedPacket { get; set; }
+
+    /// <summary>
+    /// Cancels the replacement of the working collection that is still pending.
+    /// </summary>
+    private CancellationTokenSource ItsPendingTaskCancellationSource;
+    private readonly object ItsPendingTaskLock = new object();
+
+    private static PacketCollection CreateCollection(IList<IPacketDescriptor> packets)
+    {
+      var collection = new PacketCollection { ItsPackets = packets };
+      if (packets.Count > 0)
+      {
+        collection.ItsStartTime = packets.Min(p => p.ItsTimeStamp);
+        collection.ItsEndTime = packets.Max(p => p.ItsTimeStamp);
+      }
+      return collection;
+    }
+
+    /// <summary>
+    /// The full, working and current depth collections all start as the whole capture.
+    /// </summary>
+    public void InitializeManaged(IList<IPacketDescriptor> packetDescriptors, Dictionary<ulong, string> bssids)
+    {
+      CancelPendingTask();
+      ItsFullPacketCollection = CreateCollection(packetDescriptors);
+      ItsWorkingPacketCollection = CreateCollection(packetDescriptors);
+      ItsWorkingPacketCollectionAtCurrentDepth = CreateCollection(packetDescriptors);
+      ItsBssidToSsidDictionary = bssids;
+      ItsBadPacketCount = (uint)packetDescriptors.Count(p => p.ItsProblemFlags > 0);
+    }
+
+    public void ReplaceWorkingPacketCollectionAtCurrentDepth(IList<IPacketDescriptor> newPackets)
+    {
+      ItsWorkingPacketCollectionAtCurrentDepth = CreateCollection(newPackets);
+    }
+
+    /// <summary>
+    /// Builds the new working collection in the background; the view at the current depth starts
+    /// over from it. A replacement cancelled before it ran changes nothing.
+    /// </summary>
+    public Task ReplaceWorkingPacketCollection(IList<IPacketDescriptor> newPackets)
+    {
+      CancellationToken token;
+      lock (ItsPendingTaskLock)
+      {
+        ItsPendingTaskCancellationSource?.Cancel();
+        ItsPendingTaskCancellationSource = new CancellationTokenSource();
+        token = ItsPendingTaskCancellationSource.Token;
+      }
+      return Task.Run(() =>
+      {
+        PacketCollection working = CreateCollection(newPackets);
+        PacketCollection atCurrentDepth = CreateCollection(newPackets);
+        lock (ItsPendingTaskLock)
+        {
+          token.ThrowIfCancellationRequested();
+          ItsWorkingPacketCollection = working;
+          ItsWorkingPacketCollectionAtCurrentDepth = atCurrentDepth;
+        }
+      }, token);
+    }
+
+    public void CancelPendingTask()
+    {
+      lock (ItsPendingTaskLock)
+      {
+        ItsPendingTaskCancellationSource?.Cancel();
+      }
+    }
   }
 }

@@ -1,6 +1,5 @@
 namespace PacketModel
 {
-    using RalnoVan.Infrastructure.Painting;
     using RalnoVan.Infrastructure.Windows.Bootup;
     using Microsoft.Practices.Prism.Modularity;
     using PacketModel.Services;
@@ -20,5 +19,12 @@ namespace PacketModel
         /// </summary>
         [Import]
         private PacketParser _parserLibParser;
+
+        /// <summary>
+        /// The imports above have composed the tree and the parser by the time the shell calls this.
+        /// </summary>
+        public void Initialize()
+        {
+        }
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Diagnostics.Contracts;
-using RalnoVan.Analyzer.Services.ChannelAnalyzer;
 using RalnoVan.Shared.CoreWiFi;
 
 namespace RalnoVan.Analyzer.Models

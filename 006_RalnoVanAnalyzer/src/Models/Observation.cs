@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using RalnoVan.Analyzer.Services.ChannelAnalyzer;
 
 namespace RalnoVan.Analyzer.Models
 {

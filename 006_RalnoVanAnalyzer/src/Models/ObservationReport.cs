@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using RalnoVan.Analyzer.Services;
-using RalnoVan.Analyzer.Services.ChannelAnalyzer;
 
 namespace RalnoVan.Analyzer.Models
 {

@@ -1,4 +1,3 @@
-using RalnoVan.Infrastructure.Helpers;
 using RalnoVan.WiFi;
 
 namespace RalnoVan.Analyzer.Models

@@ -99,6 +99,16 @@ namespace RalnoVan.Analyzer.Services
             _analysisRuleController = new AnalysisRuleController();
         }
         #endregion
+
+        /// <summary>
+        /// Lets go of the collections that an analysis pass filled.
+        /// </summary>
+        public void Dispose()
+        {
+            _bssids = null;
+            _packetsPerChannel = null;
+            _associationsPerAP = null;
+        }
     }
 }
 #endregion

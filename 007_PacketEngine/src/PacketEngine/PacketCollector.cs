@@ -27,7 +27,7 @@ namespace PacketEngine
         internal ulong PacketCount => this.packetIndex;
 
         /// <summary>
-        /// The collector reports the reader's progress to the notifier and stops when the
+        /// The collector reports the reader's progress in percent to the notifier and stops when the
         /// canceller is cancelled.
         /// </summary>
         public PacketCollector(IProgressNotifier progressNotifier, CancellationTokenSource captureCanceller)
@@ -62,7 +62,7 @@ namespace PacketEngine
                 {
                     this.packetIndex++;
                     packets.Add(ToPacket(descriptor, (int)this.packetIndex));
-                    this.itsProgressNotifier?.Report((float)reader.GetProgress);
+                    this.itsProgressNotifier?.Report((float)(reader.GetProgress * 100));
                 }
                 parse.GetAwaiter().GetResult();
                 if (this.itsCaptureCanceller.IsCancellationRequested)
@@ -72,7 +72,7 @@ namespace PacketEngine
                 database.InsertPackets(packets);
                 int bssidId = 0;
                 database.InsertBssids(queue.BssidDescriptors.Values.Select(b => ToBssid(b, ++bssidId)).ToList());
-                this.itsProgressNotifier?.Report(1f);
+                this.itsProgressNotifier?.Report(100f);
             }
             finally
             {

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Threading;
 using Infrastructure.Enums;
 using RalnoVan.Infrastructure;
-using RalnoVan.Infrastructure.Utility;
 using PacketModel.Interfaces;
 using ParserLibInterface;
 
@@ -58,5 +57,11 @@ namespace PacketModel.Services
     public IDictionary<TreepieTypeEnum, double> ItsPacketBucketsMinDict { get; private set; }
     public Range ItsSelectedRange { get; set; }
     public DateRange ItsSelectedDateRange { get; private set; }
+
+    public void Dispose()
+    {
+      ItsPacketBucketCancellationSource?.Cancel();
+      ItsPacketBucketCancellationSource?.Dispose();
+    }
   }
 }

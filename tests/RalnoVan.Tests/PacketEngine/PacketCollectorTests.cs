@@ -88,7 +88,7 @@ namespace RalnoVan.Tests.PacketEngine
             var bssids = retriever.GetBssidCollection().OrderBy(b => b.ItsChannel).ToList();
             Assert.Equal(new[] { ((long)Ap, 6, "office", true), ((long)Server, 11, "lab", false) },
                 bssids.Select(b => (b.ItsBssid, b.ItsChannel, b.ItsEssid, b.ItsWpa2Flag)));
-            Assert.Equal(1f, notifier.ItsValue);
+            Assert.Equal(100f, notifier.ItsValue);
         }
 
         [Fact]

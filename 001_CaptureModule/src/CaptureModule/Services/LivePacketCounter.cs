@@ -1,4 +1,3 @@
-using RalnoVan.PacketCaptureCommon.Interfaces;
 using System.ComponentModel.Composition;
 
 namespace CaptureModule.Services

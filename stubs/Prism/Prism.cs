@@ -1,0 +1,88 @@
+// Stand-in for Prism 4 (Microsoft.Practices.Prism), which the package registry does not serve: the
+// members that this project's files call, each doing the plain work that its name says.
+using System;
+using System.ComponentModel;
+using System.Windows.Input;
+
+namespace Microsoft.Practices.Prism.ViewModel
+{
+    /// <summary>
+    /// Base class for objects that tell bindings when a property changes.
+    /// </summary>
+    public abstract class NotificationObject : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected virtual void RaisePropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        protected void RaisePropertyChanged(params string[] propertyNames)
+        {
+            foreach (string name in propertyNames)
+            {
+                RaisePropertyChanged(name);
+            }
+        }
+    }
+}
+
+namespace Microsoft.Practices.Prism.Commands
+{
+    /// <summary>
+    /// A command that calls its delegates; with no canExecute it can always execute.
+    /// </summary>
+    public class DelegateCommand<T> : ICommand
+    {
+        private readonly Action<T> executeMethod;
+        private readonly Func<T, bool> canExecuteMethod;
+
+        public DelegateCommand(Action<T> executeMethod, Func<T, bool> canExecuteMethod = null)
+        {
+            this.executeMethod = executeMethod;
+            this.canExecuteMethod = canExecuteMethod;
+        }
+
+        public event EventHandler CanExecuteChanged;
+
+        public bool CanExecute(object parameter)
+        {
+            return canExecuteMethod == null || canExecuteMethod((T)parameter);
+        }
+
+        public void Execute(object parameter)
+        {
+            executeMethod((T)parameter);
+        }
+
+        public void RaiseCanExecuteChanged()
+        {
+            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}
+
+namespace Microsoft.Practices.Prism.Modularity
+{
+    /// <summary>
+    /// A module that the shell initializes once it is loaded.
+    /// </summary>
+    public interface IModule
+    {
+        void Initialize();
+    }
+}
+
+namespace Microsoft.Practices.Prism
+{
+    /// <summary>
+    /// An object that knows whether it is the active one in its region.
+    /// </summary>
+    public interface IActiveAware
+    {
+        bool IsActive { get; set; }
+
+        event EventHandler IsActiveChanged;
+    }
+}
