@@ -28,6 +28,11 @@ namespace Filters.Annotations
         /// </summary>
         private Type[] baseTypes;
 
+        public BaseTypeRequiredAttribute(Type baseType)
+        {
+            BaseTypes = new[] { baseType };
+        }
+
         /// <summary>Gets the required base types</summary>
         public Type[] BaseTypes
         {

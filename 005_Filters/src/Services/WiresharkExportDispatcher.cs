@@ -1,5 +1,4 @@
 using System.ComponentModel.Composition;
-using Filters.Events;
 using Filters.Interfaces;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;

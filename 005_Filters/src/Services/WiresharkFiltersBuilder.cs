@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.Composition;
-using RalnoVan.Infrastructure.Helpers;
 using PacketModel.Interfaces;
 using Filters.Interfaces;
 using Filters.ViewModels;

@@ -11,7 +11,6 @@ using PacketModel.Interfaces;
 using System.ComponentModel.Composition;
 using Filters.Interfaces;
 using RalnoVan.UnilyticsLogger.Interfaces;
-using UpdateInterfaces.Models;
 
 namespace Filters.ViewModels
 {

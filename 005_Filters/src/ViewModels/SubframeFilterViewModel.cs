@@ -7,7 +7,6 @@ using System.ComponentModel.Composition;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using Filters.Views;
-using Logger;
 using System.Windows.Automation;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using Filters.Interfaces;

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
 using Filters.ViewModels;
-using RalnoVan.Infrastructure.Presentation;
 
 namespace Filters.Views
 {
@@ -11,6 +10,11 @@ namespace Filters.Views
     [Export]
     public partial class FiltersView : UserControl
     {
+        public FiltersView()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// MEF imports into setter-only private properties, each handing the instance straight to a
         /// child view; nothing keeps a reference here.

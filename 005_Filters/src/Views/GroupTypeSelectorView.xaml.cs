@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
 using Filters.ViewModels;
-using RalnoVan.Infrastructure.Presentation;
 
 namespace Filters.Views
 {

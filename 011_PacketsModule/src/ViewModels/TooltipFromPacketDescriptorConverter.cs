@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Data;
 using ParserLibInterface;
 using PacketsModule.Views;
-using SharedVisualizationModule.DataModel.Converters;
 
 namespace PacketsModule.ViewModels
 {
@@ -13,5 +12,24 @@ namespace PacketsModule.ViewModels
     public class TooltipFromPacketDescriptorConverter : IValueConverter
     {
         private Dictionary<string, string> tooltipDictionary;
+
+        public TooltipFromPacketDescriptorConverter(Dictionary<string, string> tooltipDictionary)
+        {
+            this.tooltipDictionary = tooltipDictionary;
+        }
+
+        /// <summary>
+        /// The tooltip text for the given text, or the text itself where the dictionary has none.
+        /// </summary>
+        public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            string text = value as string;
+            return text != null && tooltipDictionary.TryGetValue(text, out string tooltip) ? tooltip : value;
+        }
+
+        public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

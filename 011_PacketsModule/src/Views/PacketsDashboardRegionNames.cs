@@ -1,5 +1,3 @@
-using Microsoft.Practices.Prism.Regions;
-
 namespace PacketsModule.Views
 {
 	/// <summary>

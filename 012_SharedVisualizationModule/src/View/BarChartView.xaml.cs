@@ -13,6 +13,11 @@ namespace SharedVisualizationModule.View
 	/// </summary>
 	public partial class BarChartView : UserControl
 	{
+		public BarChartView()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Height is held as a string with a default of "278". A binding that supplies a number
 		/// must convert it to text first.

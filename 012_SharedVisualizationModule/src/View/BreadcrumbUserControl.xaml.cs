@@ -11,6 +11,11 @@ namespace SharedVisualizationModule.View
     [Export(typeof(IHeaderTabElement))]
     public partial class BreadcrumbUserControl : UserControl, IHeaderTabElement
     {
+        public BreadcrumbUserControl()
+        {
+            InitializeComponent();
+        }
+
         private object _tag;
 
         public object ItsTag

@@ -10,6 +10,11 @@ namespace SharedVisualizationModule.View
     [Export]
     public partial class BssidAssociatedDataTableView : UserControl
     {
+        public BssidAssociatedDataTableView()
+        {
+            InitializeComponent();
+        }
+
         private DataGridSettingsHandler _dataGridSettingsHandler;
 
         private DataGridSettingsHandler _alternateDataGridSettingsHandler;

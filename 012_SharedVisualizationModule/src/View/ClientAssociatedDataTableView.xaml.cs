@@ -11,6 +11,11 @@ namespace SharedVisualizationModule.View
     [Export]
     public partial class ClientAssociatedDataTableView : UserControl
     {
+        public ClientAssociatedDataTableView()
+        {
+            InitializeComponent();
+        }
+
         private DataGridSettingsHandler _dataGridSettingsHandler;
 
         private string _settingsKey;

@@ -15,6 +15,11 @@ namespace SharedVisualizationModule.View
 	[Export]
 	public partial class ParentActiveSelectionView : UserControl, IReportControlsHost
 	{
+		public ParentActiveSelectionView()
+		{
+			InitializeComponent();
+		}
+
 		public static readonly DependencyProperty BssidNodeProperty = DependencyProperty.Register("BssidNode", typeof(ObservableCollection<BssidModel>), typeof(ParentActiveSelectionView));
 
 		public static readonly DependencyProperty ClientNodeProperty = DependencyProperty.Register("ClientNode", typeof(ObservableCollection<ClientModel>), typeof(ParentActiveSelectionView));

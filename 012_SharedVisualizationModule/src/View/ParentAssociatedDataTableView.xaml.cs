@@ -15,6 +15,11 @@ namespace SharedVisualizationModule.View
     [Export]
     public partial class ParentAssociatedDataTableView : UserControl, IReportControlsHost
     {
+        public ParentAssociatedDataTableView()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// The owner type passed to Register is ParentActiveSelectionView, not this class. These
         /// properties are therefore registered on that type, and WPF allows a given name to be

@@ -10,6 +10,11 @@ namespace SharedVisualizationModule.View
     /// </summary>
     public partial class Slidie : UserControl
     {
+        public Slidie()
+        {
+            InitializeComponent();
+        }
+
 		/// <summary>
 		/// Not readonly and not registered in this file. It stays null unless it is assigned
 		/// somewhere else.

@@ -13,6 +13,11 @@ namespace SharedVisualizationModule.View
 	[Export]
 	public partial class SlidieComboView : UserControl, IActiveAware
 	{
+		public SlidieComboView()
+		{
+			InitializeComponent();
+		}
+
 		private bool _isActive;
 
 		public bool IsActive

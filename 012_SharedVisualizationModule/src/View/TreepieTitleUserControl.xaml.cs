@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Infrastructure.Constants;
 
 namespace SharedVisualizationModule.View
 {
@@ -10,6 +9,11 @@ namespace SharedVisualizationModule.View
     /// </summary>
     public partial class TreepieTitleUserControl : UserControl
     {
+        public TreepieTitleUserControl()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Defaults to String.Empty rather than null, so the title text is never null when it is
         /// first shown.

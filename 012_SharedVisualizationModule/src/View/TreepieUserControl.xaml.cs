@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
-using Infrastructure.Constants;
 
 namespace SharedVisualizationModule.View
 {
@@ -13,6 +12,11 @@ namespace SharedVisualizationModule.View
 	/// </summary>
 	public partial class TreepieUserControl : UserControl
 	{
+		public TreepieUserControl()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Registered as "AirTimeInvalidTextVisibilityFlag", the same name the CLR property uses.
 		/// The field name differs, so bindings must use the registered name.

@@ -1,6 +1,4 @@
-using RalnoVan.Infrastructure.Enums;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Helpers;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.ReportBuilder.Models;
@@ -16,7 +14,6 @@ using Filters.Services;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.WiFi.Enums;
 using System.Windows.Input;
-using Filters.Events;
 using System.Threading;
 
 namespace SharedVisualizationModule.ViewModel
@@ -156,6 +153,19 @@ namespace SharedVisualizationModule.ViewModel
 		{
 			get;
 			private set;
+		}
+
+		/// <summary>
+		/// Ends the subscriptions and the pending work that this view model holds.
+		/// </summary>
+		public void Dispose()
+		{
+			_refreshDataGridToken?.Dispose();
+			_settingsPropertyChangedToken?.Dispose();
+			_filterPropertyChangedToken?.Dispose();
+			_selectionPropertyChangedToken?.Dispose();
+			_tokenSource?.Cancel();
+			_subframeTableTokenSource?.Cancel();
 		}
 	}
 }

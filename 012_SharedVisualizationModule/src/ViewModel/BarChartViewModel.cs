@@ -1,5 +1,4 @@
-using Microsoft.Practices.Prism.ViewModel;
-using PacketModel.Models;
+using RalnoVan.Infrastructure.ViewModels;
 using SharedVisualizationModule.View;
 using System;
 using System.Collections.ObjectModel;

@@ -1,11 +1,9 @@
 using Infrastructure.Enums;
-using RalnoVan.Infrastructure.Utils;
-using RalnoVan.Packet.Models;
 using RalnoVan.WiFi;
 using RalnoVan.WiFi.Enums;
-using PacketModel.Models;
 using System;
 using System.Collections.Generic;
+using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
@@ -85,6 +83,61 @@ namespace SharedVisualizationModule.ViewModel
         public Typeface ItsTypeface
         {
             get; protected set;
+        }
+
+        //####################################################################################
+        /// <summary>
+        /// Draws one bar per time bucket, its height the bucket's value for ItsType over the
+        /// largest value of that type, into a bitmap of the given size. The bitmap is kept for its
+        /// type and handed out again until ClearBitmap.
+        /// </summary>
+        public override BitmapSource GetBitmap(Size size)
+        {
+            if (ItsBitmaps == null)
+                ItsBitmaps = new Dictionary<TreepieTypeEnum, BitmapSource>();
+            if (ItsBitmaps.TryGetValue(ItsType, out BitmapSource kept))
+                return kept;
+
+            int width = Math.Max(1, (int)size.Width);
+            int height = Math.Max(1, (int)size.Height);
+            double maximum = 0;
+            if (ItsPacketBucketsMaxDict != null)
+                ItsPacketBucketsMaxDict.TryGetValue(ItsType, out maximum);
+            var visual = new DrawingVisual();
+            using (DrawingContext context = visual.RenderOpen())
+            {
+                Brush brush = FillBrush ?? new SolidColorBrush(ItsForeColor);
+                double barWidth = (double)width / Math.Max(1, ItsCount);
+                for (int i = 0; maximum > 0 && i < ItsCount; i++)
+                {
+                    double barHeight = BucketValue(ItsPacketTimeBucket[i]) / maximum * height;
+                    context.DrawRectangle(brush, null, new Rect(i * barWidth, height - barHeight, barWidth, barHeight));
+                }
+            }
+            var bitmap = new RenderTargetBitmap(width, height, 96, 96, PixelFormats.Pbgra32);
+            bitmap.Render(visual);
+            bitmap.Freeze();
+            ItsBitmaps[ItsType] = bitmap;
+            return bitmap;
+        }
+
+        //####################################################################################
+        public override void ClearBitmap()
+        {
+            ItsBitmaps?.Clear();
+        }
+
+        private Double BucketValue(PacketModel.PacketTimeBucket bucket)
+        {
+            switch (ItsType)
+            {
+                case TreepieTypeEnum.AirTime:
+                    return bucket.ItsAggregateAirTimeTicks;
+                case TreepieTypeEnum.Packets:
+                    return bucket.ItsPackets;
+                default:
+                    return bucket.ItsBytes;
+            }
         }
     }
 }

@@ -5,7 +5,6 @@ using RalnoVan.ReportBuilder.Models;
 using PacketModel;
 using PacketModel.Services;
 using Filters.Services;
-using SharedVisualizationModule.Interfaces;
 using Enum = SharedVisualizationModule.Events.Enum;
 
 namespace SharedVisualizationModule.ViewModel
@@ -54,6 +53,16 @@ namespace SharedVisualizationModule.ViewModel
             {
                 m_RootNodeViewModel = value;
             }
+        }
+
+        /// <summary>
+        /// Ends the subscriptions and the pending work that this view model holds.
+        /// </summary>
+        public void Dispose()
+        {
+            SubscriberToken?.Dispose();
+            SubscriberToken2?.Dispose();
+            SubscriberToken3?.Dispose();
         }
     }
 }

@@ -1,4 +1,3 @@
-using PacketModel.Models;
 using PacketModel.Services;
 using System;
 

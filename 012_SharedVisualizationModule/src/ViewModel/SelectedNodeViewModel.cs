@@ -1,7 +1,7 @@
 using System;
 using Filters.Services;
 using RalnoVan.Infrastructure.Events;
-using Microsoft.Practices.Prism.ViewModel;
+using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Shared.CoreWiFi;
 using RalnoVan.WiFi.Enums;
 using System.Windows.Input;

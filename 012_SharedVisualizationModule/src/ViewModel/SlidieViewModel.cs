@@ -4,20 +4,15 @@ using System.Windows.Input;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.ViewModels;
-using PacketModel.Models;
 using PacketModel.Services;
 using System.ComponentModel.Composition;
 using SharedVisualizationModule.Events;
 using PacketModel.Interfaces;
 using Infrastructure.Enums;
-using RalnoVan.Infrastructure.Utils;
-using RalnoVan.Packet.Models;
 using RalnoVan.WiFi;
 using RalnoVan.WiFi.Enums;
 using System.Collections.Generic;
-using PacketModel.Models.UsageMetrics;
 using SharedVisualizationModule.Properties;
-using Filters.Services.Filters;
 
 //########################################################################################
 namespace SharedVisualizationModule.ViewModel
@@ -118,6 +113,16 @@ namespace SharedVisualizationModule.ViewModel
                 m_Size = value;
                 OnPropertyChanged("ItsSize");
             }
+        }
+
+        /// <summary>
+        /// Ends the subscriptions and the pending work that this view model holds.
+        /// </summary>
+        public void Dispose()
+        {
+            m_PacketBytesResetToken?.Dispose();
+            m_SlidieRangeChangedToken?.Dispose();
+            m_RedrawPresenterBitmapsToken?.Dispose();
         }
     }
 }

@@ -1,5 +1,5 @@
 using Infrastructure.Enums;
-using Microsoft.Practices.Prism.ViewModel;
+using RalnoVan.Infrastructure.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -100,5 +100,14 @@ namespace SharedVisualizationModule.ViewModel
             get; set; 
         }
 
+        /// <summary>
+        /// Ends the subscriptions and the pending work that this view model holds.
+        /// </summary>
+        public void Dispose()
+        {
+            SubscriberToken?.Dispose();
+            SubscriberToken2?.Dispose();
+            SubscriberToken3?.Dispose();
+        }
     }
 }

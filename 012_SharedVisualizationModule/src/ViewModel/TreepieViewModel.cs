@@ -5,24 +5,17 @@ using System.Windows;
 using System.Windows.Input;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Infrastructure.Utils;
 using RalnoVan.Infrastructure.ViewModels;
-using RalnoVan.Packet.Models;
 using RalnoVan.WiFi;
 using RalnoVan.WiFi.Enums;
-using PacketModel.Enums;
-using PacketModel.Models;
 using PacketModel.Services;
 using System.ComponentModel.Composition;
 using SharedVisualizationModule.Events;
-using Filters.Services.Filters;
 using PacketModel.Interfaces;
 using Infrastructure.Enums;
 using Infrastructure.Services;
 using Filters.Services;
-using Microsoft.Practices.Prism.Logging;
 using System.Windows.Controls;
-using Infrastructure.Events;
 using Microsoft.Practices.Prism.Modularity;
 using RalnoVan.UnilyticsLogger.Interfaces;
 namespace SharedVisualizationModule.ViewModel
@@ -241,6 +234,23 @@ namespace SharedVisualizationModule.ViewModel
 				m_VisualizeTreepieFlag = value;
 				OnPropertyChanged("ItsVisualizeTreepieFlag");
 			}
+		}
+
+		/// <summary>
+		/// Ends the subscriptions and the pending work that this view model holds.
+		/// </summary>
+		public void Dispose()
+		{
+			m_HighlightTreepieArcToken?.Dispose();
+			SubscriberToken?.Dispose();
+			SubscriberToken2?.Dispose();
+			SubscriberToken3?.Dispose();
+			SubscriberToken4?.Dispose();
+			SubscriberToken5?.Dispose();
+			SubscriberToken8?.Dispose();
+			m_RebroadcastSelectionChangedToken?.Dispose();
+			currentTabToken?.Dispose();
+			m_LastCancelationTokenSource?.Cancel();
 		}
 	}
 }

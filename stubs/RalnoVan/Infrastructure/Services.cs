@@ -69,3 +69,13 @@ namespace RalnoVan.Infrastructure.Windows.Bootup
         public string Guid { get; set; }
     }
 }
+
+namespace RalnoVan.Infrastructure.Interfaces
+{
+    /// <summary>
+    /// Checks the text that a user enters into a box.
+    /// </summary>
+    public interface IValidator
+    {
+    }
+}

@@ -9,3 +9,42 @@ namespace RalnoVan.ReportBuilder.Models
     {
     }
 }
+
+namespace RalnoVan.ReportBuilder.Models
+{
+    /// <summary>
+    /// A view that hosts the controls of a report; nothing in this project calls it.
+    /// </summary>
+    public interface IReportControlsHost
+    {
+    }
+}
+
+namespace RalnoVan.ReportBuilder.Models
+{
+    // The rows that the report tables and active selection views list, one type for each kind
+    // of node; nothing in this project reads their members.
+
+    public class BssidModel
+    {
+    }
+
+    public class ClientModel
+    {
+    }
+
+    public class GroupModelData
+    {
+    }
+
+    public class InfrastructureDeviceModel
+    {
+    }
+
+    /// <summary>
+    /// A row of ten values that can be changed in place.
+    /// </summary>
+    public class TenTupleMutable
+    {
+    }
+}

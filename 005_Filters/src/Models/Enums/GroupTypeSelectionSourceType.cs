@@ -1,0 +1,11 @@
+namespace Filters.Models.Enums
+{
+    /// <summary>
+    /// Where a change of the network group type came from.
+    /// </summary>
+    public enum GroupTypeSelectionSourceType
+    {
+        Selector,
+        Settings
+    }
+}
