@@ -30,7 +30,7 @@ namespace PacketData.Parser
 
         public static RadioTapHeader skipBytesWithAlignment(IByteReader source, int size, int alignment, RadioTapHeader rth)
         {
-            return incrementRadioTapAlignment(size, readBytesWithAlignment(source, size, alignment, rth).Item2);
+            return readField(source, size, alignment, rth).Item2;
         }
 
         private static Tuple<byte[], RadioTapHeader> readField(IByteReader source, int size, int alignment, RadioTapHeader rth)
