@@ -17,14 +17,6 @@ namespace Microsoft.Practices.Prism.ViewModel
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
-
-        protected void RaisePropertyChanged(params string[] propertyNames)
-        {
-            foreach (string name in propertyNames)
-            {
-                RaisePropertyChanged(name);
-            }
-        }
     }
 }
 
@@ -54,11 +46,6 @@ namespace Microsoft.Practices.Prism.Commands
         public void Execute(object parameter)
         {
             executeMethod((T)parameter);
-        }
-
-        public void RaiseCanExecuteChanged()
-        {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
         }
     }
 }
