@@ -122,6 +122,7 @@ namespace PacketData.Parser
 
           PacketDescriptor plcpDescriptor = pd;
           plcpDescriptor.PlcpInfo = updatedPlcp;
+          plcpDescriptor.DataRateMbps = updatedPlcp.DataRateMbps;
 
           // Update the navigation - the header cannot extend beyond the captured bytes
           int headerLength = (int)Math.Min(parserOffsetAdjustment, (uint)Math.Max(pd.PacketNavigation.CapturedPacketLength, 0));
@@ -218,6 +219,7 @@ namespace PacketData.Parser
           // Mbit/s.
           PacketDescriptor plcpDescriptor = pd;
           plcpDescriptor.PlcpInfo = updatedPlcp;
+          plcpDescriptor.DataRateMbps = updatedPlcp.DataRateMbps;
 
           // Update the navigation
           // remember the new offset is the length of the "peek" header
@@ -283,6 +285,7 @@ namespace PacketData.Parser
 
           PacketDescriptor plcpDescriptor = pd;
           plcpDescriptor.PlcpInfo = updatedPlcp;
+          plcpDescriptor.DataRateMbps = updatedPlcp.DataRateMbps;
 
           // Update the navigation
           int updatedParserOffSet = pd.PacketNavigation.ParserOffset + 20;
@@ -365,6 +368,7 @@ namespace PacketData.Parser
 
               var plcpDescriptor = pd;
               plcpDescriptor.PlcpInfo = updatedPlcp;
+              plcpDescriptor.DataRateMbps = updatedPlcp.DataRateMbps;
 
               // update the navigation - not much was updated here, as the header is the same
               var updatedParserOffSet = pd.PacketNavigation.ParserOffset + 16;
@@ -434,6 +438,7 @@ namespace PacketData.Parser
 
           PacketDescriptor plcpDescriptor = pd;
           plcpDescriptor.PlcpInfo = updatedPlcp;
+          plcpDescriptor.DataRateMbps = updatedPlcp.DataRateMbps;
 
           // Update the navigation
           // remember the new offset is the length of the "registered" header + the peek header

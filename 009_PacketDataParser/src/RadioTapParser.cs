@@ -42,7 +42,7 @@ namespace PacketData.Parser
                 case RadioTapFields.CHANNEL:
                     return RadioTapHelper.parseChannel(source, rth);
                 case RadioTapFields.FHSS:
-                    return RadioTapHelper.skipBytesWithAlignment(source, 1, 2, rth);
+                    return RadioTapHelper.skipBytesWithAlignment(source, 2, 2, rth);
                 case RadioTapFields.DBM_ANTENNA_SIGNAL:
                     return RadioTapHelper.parseDbmAntennaSignal(source, rth);
                 case RadioTapFields.DBM_ANTENNA_NOISE:
@@ -74,8 +74,9 @@ namespace PacketData.Parser
                 case RadioTapFields.HT_MCS:
                     return RadioTapHelper.parseHtMcs(source, rth);
                 case RadioTapFields.AMPDU_STATUS:
-                    // Four bytes of content but aligned on 8, unlike the other skips.
-                    return RadioTapHelper.skipBytesWithAlignment(source, 4, 8, rth);
+                    // Eight bytes aligned on 4: reference number, flags, delimiter CRC and a
+                    // reserved byte.
+                    return RadioTapHelper.skipBytesWithAlignment(source, 8, 4, rth);
                 case RadioTapFields.VHT_MCS:
                     return RadioTapHelper.parseVhtMcs(source, rth);
                 default:

@@ -61,6 +61,17 @@ namespace RalnoVan.Tests
                 U16(frequency < 3000 ? 0x00A0 : 0x0140), new[] { (byte)(sbyte)dbm });
         }
 
+        /// <summary>
+        /// Radiotap with flags, channel, dBm signal, A-MPDU status and VHT (MCS 9, one stream, 80 MHz,
+        /// short guard interval): 36 bytes, the A-MPDU status at 16 and VHT at 24.
+        /// </summary>
+        public static byte[] RadioTapAmpduVht(int frequency, int dbm)
+        {
+            return Cat(new byte[] { 0, 0 }, U16(36), U32(0x0030002A), new byte[2], U16(frequency), U16(0x00C0),
+                new[] { (byte)(sbyte)dbm, (byte)0 }, U32(0x11223344), new byte[4], U16(0x0044),
+                new byte[] { 0x04, 4, 0x91, 0, 0, 0, 0, 0 }, U16(0));
+        }
+
         public static byte[] Pcap(uint linkType, bool bigEndian, params byte[][] records)
         {
             Func<uint, byte[]> u32 = bigEndian ? U32Be : U32;

@@ -92,6 +92,27 @@ namespace RalnoVan.Tests.PacketEngine
         }
 
         [Fact]
+        public async Task FieldsAfterTheAmpduStatusAreReadAtTheirRadioTapOffsets()
+        {
+            IRetriever retriever = await Import(Pcap(127, false,
+                Concat(RadioTapAmpduVht(2437, -55), Data(Ap, Station, Server, toDs: true, fromDs: false))));
+
+            OutPacket packet = Assert.Single(retriever.GetAllPacketsIndexed());
+            Assert.Equal((433.3f, PhyType.Vht, -55), (packet.ItsDataRateMbps, packet.ItsPhyType, packet.ItsRssi));
+            Assert.True(packet.ItsAirTimeUs > 0);
+        }
+
+        [Fact]
+        public async Task TheRateOfAnEthernetEncapsulatedHeaderReachesThePacket()
+        {
+            IRetriever retriever = await Import(Pcap(1, false, OverUdp(PeekV1(Data(Ap, Station, Server, toDs: true, fromDs: false), 12, 6))));
+
+            OutPacket packet = Assert.Single(retriever.GetAllPacketsIndexed());
+            Assert.Equal(6f, packet.ItsDataRateMbps);
+            Assert.True(packet.ItsAirTimeUs > 0);
+        }
+
+        [Fact]
         public async Task AFileThatIsNoCaptureSurfacesTheParsersError()
         {
             await Assert.ThrowsAsync<UnsupportedFileTypeException>(() => Import(new byte[100]));
