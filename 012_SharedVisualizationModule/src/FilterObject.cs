@@ -5,6 +5,6 @@ namespace SharedVisualizationModule
     /// </summary>
     public class FilterObject
     {
-        public int ItsFilterObjectCount { get; set; }
+        public int ItsFilterObjectCount { get; }
     }
 }

@@ -1,12 +1,13 @@
-// Does the shell's part in loading a capture: composes the program's parts with MEF, opens the
-// file named on the command line through the capture file opener, and prints what the access point
-// and packet containers then hold.
+// Does the shell's part in loading a capture: composes the module and the program's parts with MEF,
+// initializes the module, opens the file named on the command line through the capture file opener,
+// and prints what the access point and packet containers then hold.
 using System;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using Infrastructure.Interfaces;
 using Infrastructure.ViewModels;
+using Microsoft.Practices.Prism.Modularity;
 using PacketModel;
 using PacketModel.Interfaces;
 using RalnoVan.Infrastructure.Interfaces;
@@ -15,14 +16,21 @@ using RalnoVan.WiFi.Enums;
 internal static class Program
 {
     /// <summary>
-    /// The parts that loading a capture composes; the shell finds the same ones in its catalogs.
+    /// The module and the parts that loading a capture composes, as the shell finds them in its
+    /// catalogs; like the shell, it initializes every module before a file is opened.
     /// </summary>
     internal static CompositionContainer Compose()
     {
-        var catalog = new TypeCatalog(typeof(PacketCaptureFileOpener), typeof(PacketParser), typeof(PacketCollectionContainer),
+        var catalog = new TypeCatalog(typeof(PacketModelModuleDefinition), typeof(NodeTree), typeof(ProcessingProgressNotifier),
+            typeof(PacketCaptureFileOpener), typeof(PacketParser), typeof(PacketCollectionContainer),
             typeof(WiFiAccessPointContainer), typeof(ApAliasService), typeof(LoadingProgressNotifier),
             typeof(ProgressNotificationViewModel), typeof(AppSettingsAccessor));
-        return new CompositionContainer(catalog);
+        var container = new CompositionContainer(catalog);
+        foreach (IModule module in container.GetExportedValues<IModule>())
+        {
+            module.Initialize();
+        }
+        return container;
     }
 
     private static int Main(string[] args)

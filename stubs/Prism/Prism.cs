@@ -2,7 +2,6 @@
 // members that this project's files call, each doing the plain work that its name says.
 using System;
 using System.ComponentModel;
-using System.Windows.Input;
 
 namespace Microsoft.Practices.Prism.ViewModel
 {
@@ -23,30 +22,10 @@ namespace Microsoft.Practices.Prism.ViewModel
 namespace Microsoft.Practices.Prism.Commands
 {
     /// <summary>
-    /// A command that calls its delegates; with no canExecute it can always execute.
+    /// The command type that a view model holds.
     /// </summary>
-    public class DelegateCommand<T> : ICommand
+    public class DelegateCommand<T>
     {
-        private readonly Action<T> executeMethod;
-        private readonly Func<T, bool> canExecuteMethod;
-
-        public DelegateCommand(Action<T> executeMethod, Func<T, bool> canExecuteMethod = null)
-        {
-            this.executeMethod = executeMethod;
-            this.canExecuteMethod = canExecuteMethod;
-        }
-
-        public event EventHandler CanExecuteChanged;
-
-        public bool CanExecute(object parameter)
-        {
-            return canExecuteMethod == null || canExecuteMethod((T)parameter);
-        }
-
-        public void Execute(object parameter)
-        {
-            executeMethod((T)parameter);
-        }
     }
 }
 

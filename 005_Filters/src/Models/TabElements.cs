@@ -1,5 +1,3 @@
-using System.Collections.ObjectModel;
-
 namespace Filters.Models
 {
     /// <summary>
@@ -14,7 +12,6 @@ namespace Filters.Models
     /// </summary>
     public interface IFilterTabHandler
     {
-        ObservableCollection<ITabElement> ItsFilterElements { get; }
     }
 
     /// <summary>
@@ -22,11 +19,6 @@ namespace Filters.Models
     /// </summary>
     public enum FilterElementType
     {
-        Channel,
-        DataRate,
-        Mac,
-        Rssi,
-        SsidOrVendor
     }
 }
 
@@ -37,6 +29,5 @@ namespace Filters.Models
     /// </summary>
     public interface IHeaderTabElement
     {
-        object ItsTag { get; set; }
     }
 }

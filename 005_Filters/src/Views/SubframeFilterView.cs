@@ -4,11 +4,15 @@ using Filters.ViewModels;
 namespace Filters.Views
 {
     /// <summary>
-    /// User control for the frame subtype filters; it shows them beside the primary filters, whose
-    /// view model it is handed.
+    /// User control for the frame subtype filters; it is handed the primary filters' view model.
     /// </summary>
     public class SubframeFilterView : UserControl
     {
-        internal PrimaryFiltersViewModel PrimaryFiltersViewModel { get; set; }
+        private PrimaryFiltersViewModel primaryFiltersViewModel;
+
+        internal PrimaryFiltersViewModel PrimaryFiltersViewModel
+        {
+            set { primaryFiltersViewModel = value; }
+        }
     }
 }

@@ -85,6 +85,7 @@ namespace RalnoVan.Analyzer.Services
         /// Both dependencies are required; a null argument throws before any field is assigned, so
         /// no partly built service ever exists.
         /// </summary>
+        [ImportingConstructor]
         public AnalyzerService([NotNull] IEventAggregator eventAggregator, [NotNull] IPacketCollectionContainer packetCollectionContainer)
         {
             if (eventAggregator == null)

@@ -4,9 +4,7 @@ namespace PacketEngine
 {
     public enum LogType
     {
-        Info,
-        Warning,
-        Error
+        Info
     }
 
     /// <summary>

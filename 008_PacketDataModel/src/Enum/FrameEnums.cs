@@ -7,8 +7,7 @@ namespace PacketData.Model.Enum
     {
         Management = 0,
         Control = 1,
-        Data = 2,
-        Extension = 3
+        Data = 2
     }
 
     /// <summary>
@@ -16,14 +15,6 @@ namespace PacketData.Model.Enum
     /// </summary>
     public enum FrameSubType
     {
-        AssociationRequest = 0,
-        AssociationResponse = 1,
-        ReassociationResponse = 3,
-        ProbeResponse = 5,
-        Beacon = 8,
-        Rts = 11,
-        Cts = 12,
-        Ack = 13
     }
 
     /// <summary>
@@ -32,7 +23,6 @@ namespace PacketData.Model.Enum
     /// </summary>
     public enum FrameSuperType : uint
     {
-        None = 0,
         Rts = 1 * 4 | 1u << (11 + 4)
     }
 

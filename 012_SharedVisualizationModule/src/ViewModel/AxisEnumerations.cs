@@ -5,8 +5,6 @@ namespace SharedVisualizationModule.ViewModel
     /// </summary>
     public enum AxisLabelPlacementEnumeration
     {
-        OnTickMarks,
-        BetweenTickMarks
     }
 
     /// <summary>
@@ -14,8 +12,5 @@ namespace SharedVisualizationModule.ViewModel
     /// </summary>
     public enum AxisTickMarkEnumeration
     {
-        None,
-        Major,
-        MajorAndMinor
     }
 }

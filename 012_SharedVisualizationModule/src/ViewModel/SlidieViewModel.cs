@@ -116,7 +116,7 @@ namespace SharedVisualizationModule.ViewModel
         }
 
         /// <summary>
-        /// Ends the subscriptions and the pending work that this view model holds.
+        /// Ends the subscriptions that this view model holds.
         /// </summary>
         public void Dispose()
         {

@@ -19,8 +19,5 @@ namespace Infrastructure.Services
     /// </summary>
     public enum IEEE80211FrameTypeEnumeration : uint
     {
-        Management = 0,
-        Control = 1,
-        Data = 2
     }
 }

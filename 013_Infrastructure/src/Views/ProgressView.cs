@@ -5,7 +5,7 @@ using Infrastructure.ViewModels;
 namespace Infrastructure.Views
 {
     /// <summary>
-    /// Shows the progress of the program's long tasks.
+    /// The view of the progress of the program's long tasks; its data context is the progress view model.
     /// </summary>
     [Export]
     public class ProgressView : UserControl

@@ -14,21 +14,13 @@ namespace RalnoVan.Infrastructure.Events
     }
 
     /// <summary>
-    /// Stands for one subscription; disposing it ends the subscription.
+    /// Stands for one subscription to the shell's event aggregator; this stand-in holds none, so
+    /// disposing it has nothing to end.
     /// </summary>
     public class SubscriptionToken : IDisposable
     {
-        private Action unsubscribe;
-
-        public SubscriptionToken(Action unsubscribe)
-        {
-            this.unsubscribe = unsubscribe;
-        }
-
         public void Dispose()
         {
-            unsubscribe?.Invoke();
-            unsubscribe = null;
         }
     }
 }
@@ -61,10 +53,7 @@ namespace RalnoVan.Infrastructure.Windows.Bootup
     {
         public RalnoVanModuleAttribute(Type moduleType) : base(typeof(Microsoft.Practices.Prism.Modularity.IModule))
         {
-            ModuleType = moduleType;
         }
-
-        public Type ModuleType { get; }
 
         public string Guid { get; set; }
     }

@@ -49,7 +49,7 @@ namespace RalnoVan.Tests.PacketDataParser
         {
             Assert.Equal(3, parsed.Packets.Length);
             PacketDescriptor beacon = parsed.Packets[0], data = parsed.Packets[1], ack = parsed.Packets[2];
-            Assert.Equal((FrameType.Management, FrameSubType.Beacon), (beacon.FrameType, beacon.FrameSubType));
+            Assert.Equal((FrameType.Management, (FrameSubType)8), (beacon.FrameType, beacon.FrameSubType));
             Assert.Equal((Broadcast, Ap, Ap), (beacon.MacAddress1, beacon.MacAddress2, beacon.MacAddress3));
             Assert.Equal((6, 2437, -40, 1f), (beacon.PlcpInfo.ChannelNumber, beacon.PlcpInfo.ChannelFrequencyMhz, beacon.PlcpInfo.Rssi, beacon.DataRateMbps));
             Assert.Equal(PhyType.Dsss, beacon.PhyType);
@@ -61,7 +61,7 @@ namespace RalnoVan.Tests.PacketDataParser
             Assert.Equal((54f, (ushort)44, PhyType.Ofdm), (data.DataRateMbps, data.Duration, data.PhyType));
             Assert.Equal((uint)data.PacketBytes.Length, data.PacketLength);
 
-            Assert.Equal((FrameType.Control, FrameSubType.Ack, Station, 0ul), (ack.FrameType, ack.FrameSubType, ack.MacAddress1, ack.MacAddress2));
+            Assert.Equal((FrameType.Control, (FrameSubType)13, Station, 0ul), (ack.FrameType, ack.FrameSubType, ack.MacAddress1, ack.MacAddress2));
 
             BssidDescriptor bssid = Assert.Single(parsed.Bssids);
             Assert.Equal(Ap, bssid.Bssid);

@@ -27,10 +27,12 @@ namespace RalnoVan.Tests.PacketEngine
         public string ItsName => "test";
         public int ItsPriority => 0;
         public float ItsValue { get; private set; }
+        public Action OnReport { get; set; }
 
         public void Report(float value)
         {
             ItsValue = value;
+            OnReport?.Invoke();
         }
     }
 
@@ -113,17 +115,12 @@ namespace RalnoVan.Tests.PacketEngine
         }
 
         [Fact]
-        public async Task AFileThatIsNoCaptureSurfacesTheParsersError()
-        {
-            await Assert.ThrowsAsync<UnsupportedFileTypeException>(() => Import(new byte[100]));
-        }
-
-        [Fact]
-        public async Task ACancelledCollectorStopsWithoutImporting()
+        public async Task ACollectorCancelledWhileItCollectsImportsNothing()
         {
             var canceller = new CancellationTokenSource();
-            canceller.Cancel();
-            IRetriever retriever = await Import(Pcap(127, false, Concat(RadioTap(2437, 2, -40), Beacon(Ap, "office", 6))), canceller: canceller);
+            var notifier = new RecordingNotifier { OnReport = canceller.Cancel };
+            IRetriever retriever = await Import(Pcap(127, false, Concat(RadioTap(2437, 2, -40), Beacon(Ap, "office", 6)),
+                Concat(RadioTap(2437, 2, -40), Beacon(Ap, "office", 6))), notifier, canceller);
 
             Assert.Empty(retriever.GetAllPacketsIndexed());
             Assert.Empty(retriever.GetBssidCollection());

@@ -21,16 +21,6 @@ namespace RalnoVan.Tests.PacketModel
     [Collection("PacketLists")]
     public class LoadingTests
     {
-        /// <summary>
-        /// The parts that loading composes, as the shell's catalogs hold them.
-        /// </summary>
-        private static CompositionContainer Compose()
-        {
-            return new CompositionContainer(new TypeCatalog(typeof(PacketCaptureFileOpener), typeof(PacketParser),
-                typeof(PacketCollectionContainer), typeof(WiFiAccessPointContainer), typeof(ApAliasService),
-                typeof(LoadingProgressNotifier), typeof(ProgressNotificationViewModel), typeof(AppSettingsAccessor)));
-        }
-
         private static async Task Open(CompositionContainer container, byte[] capture)
         {
             string path = Write(capture);
@@ -56,7 +46,7 @@ namespace RalnoVan.Tests.PacketModel
         [Fact]
         public async Task OpeningACaptureFillsTheAccessPointAndPacketContainers()
         {
-            using var container = Compose();
+            using var container = Program.Compose();
             await Open(container, Capture());
 
             var accessPoints = container.GetExportedValue<WiFiAccessPointContainer>();
@@ -76,7 +66,7 @@ namespace RalnoVan.Tests.PacketModel
         [Fact]
         public async Task AFailedLoadLeavesTheContainersAndTheParserReadyForTheNextFile()
         {
-            using var container = Compose();
+            using var container = Program.Compose();
             await Open(container, Capture());
             var packets = container.GetExportedValue<IPacketCollectionContainer>();
             PacketCollection loaded = packets.ItsFullPacketCollection;

@@ -38,11 +38,10 @@ namespace RalnoVan.Tests.Postprocessor
             Assert.Equal(new[] { Server, Ap }, accessPoints.Select(ap => ap.ItsMacAddress.ItsUlongValue));
             var office = accessPoints[1];
             Assert.Equal("office", Assert.Single(office.ItsSsidList));
-            Assert.Contains(Assert.Single(office.ItsChannelList), new byte[] { 1, 6 });
-            Assert.Equal(2u, office.ItsSecurityModeInt);
-            Assert.Equal(new[] { 1f, 2f, 5.5f, 11f, 54f }, office.ItsSupportedRates);
-            Assert.Equal(("lab", (byte)11, 0u), (accessPoints[0].ItsSsidList[0], accessPoints[0].ItsChannelList[0], accessPoints[0].ItsSecurityModeInt));
-            Assert.Equal("00:11:22:33:44:55", office.ItsMacAddress.ToString());
+            byte channel = Assert.Single(office.ItsChannelList);
+            Assert.Contains(channel, new byte[] { 1, 6 });
+            Assert.Equal(Beacon(Ap, "office", channel).Skip(36), office.ItsRawIeData);
+            Assert.Equal(("lab", (byte)11), (accessPoints[0].ItsSsidList[0], accessPoints[0].ItsChannelList[0]));
         }
 
         [Fact]

@@ -5,7 +5,5 @@ namespace Filters.Models.Enums
     /// </summary>
     public enum GroupTypeSelectionSourceType
     {
-        Selector,
-        Settings
     }
 }

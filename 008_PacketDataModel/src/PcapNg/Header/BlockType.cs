@@ -5,7 +5,6 @@ namespace PacketData.Model.PcapNg.Header
     /// </summary>
     public enum BlockType
     {
-        InterfaceDescription = 1,
         EnhancedPacket = 6,
         SectionHeader = 0x0A0D0D0A
     }
