@@ -92,14 +92,22 @@ namespace PacketModel
     }
 
     /// <summary>
+    /// Another collection over the same packets and times, so the times are not scanned again.
+    /// </summary>
+    private static PacketCollection CopyOf(PacketCollection collection)
+    {
+      return new PacketCollection { ItsPackets = collection.ItsPackets, ItsStartTime = collection.ItsStartTime, ItsEndTime = collection.ItsEndTime };
+    }
+
+    /// <summary>
     /// The full, working and current depth collections all start as the whole capture.
     /// </summary>
     public void InitializeManaged(IList<IPacketDescriptor> packetDescriptors, Dictionary<ulong, string> bssids)
     {
       CancelPendingTask();
       ItsFullPacketCollection = CreateCollection(packetDescriptors);
-      ItsWorkingPacketCollection = CreateCollection(packetDescriptors);
-      ItsWorkingPacketCollectionAtCurrentDepth = CreateCollection(packetDescriptors);
+      ItsWorkingPacketCollection = CopyOf(ItsFullPacketCollection);
+      ItsWorkingPacketCollectionAtCurrentDepth = CopyOf(ItsFullPacketCollection);
       ItsBssidToSsidDictionary = bssids;
       ItsBadPacketCount = (uint)packetDescriptors.Count(p => p.ItsProblemFlags > 0);
     }
@@ -125,7 +133,7 @@ namespace PacketModel
       return Task.Run(() =>
       {
         PacketCollection working = CreateCollection(newPackets);
-        PacketCollection atCurrentDepth = CreateCollection(newPackets);
+        PacketCollection atCurrentDepth = CopyOf(working);
         lock (ItsPendingTaskLock)
         {
           token.ThrowIfCancellationRequested();
