@@ -4,8 +4,5 @@ namespace RalnoVan.WiFi.Interfaces
 {
     public enum ChannelBondValuesEnum
     {
-        None = 0,
-        Above = 1,
-        Below = 2
     }
 }

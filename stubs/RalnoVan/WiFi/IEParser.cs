@@ -9,12 +9,6 @@ namespace RalnoVan.WiFi.Enums
 {
     public enum PhyTypeEnum
     {
-        Unknown = 0,
-        B = 1,
-        A = 2,
-        G = 3,
-        N = 4,
-        AC = 5
     }
 
     /// <summary>
