@@ -1,4 +1,5 @@
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.FSharp.Collections;
@@ -98,11 +99,15 @@ namespace PacketData.Parser
                     return Bindings.Result<ReaderMetadataAndHeader, string>.NewSuccess(Tuple.Create(stream,
                         new PacketSourceMetadata(metaData.PacketType, EndiannessType.LittleEndian, metaData.LinkTypes),
                         header));
-                // 4D 3C 2B 1A
+                // 4D 3C 2B 1A: the reader and the header's fields are switched to big-endian.
                 case 0x4D3C2B1Au:
+                    stream.Endianness = EndiannessType.BigEndian;
                     return Bindings.Result<ReaderMetadataAndHeader, string>.NewSuccess(Tuple.Create(stream,
                         new PacketSourceMetadata(metaData.PacketType, EndiannessType.BigEndian, metaData.LinkTypes),
-                        header));
+                        new SectionHeaderBlock(header.BlockType, BinaryPrimitives.ReverseEndianness(header.BlockLength),
+                            BinaryPrimitives.ReverseEndianness(header.MagicNumber), BinaryPrimitives.ReverseEndianness(header.MajorVersion),
+                            BinaryPrimitives.ReverseEndianness(header.MinorVersion), BinaryPrimitives.ReverseEndianness(header.SectionLength),
+                            header.BlockReadMarker)));
                 default:
                     return Bindings.Result<ReaderMetadataAndHeader, string>.NewFailure("Can't determine endianness");
             }
@@ -157,18 +162,19 @@ namespace PacketData.Parser
                 FSharpList<LinkType>.Empty);
             // Each step runs only if the previous one succeeded. The first failure message is
             // carried through unchanged.
-            var header = Bindings.bindOnSuccess(
-                FSharpFunc<ReaderMetadataAndHeader, Bindings.Result<ReaderMetadataAndHeader, string>>
-                    .FromConverter(checkSectionHeaderLength),
-                readSectionHeader(Tuple.Create(stream, metadata)));
+            // The byte order comes first, so that the length check reads the block lengths in it.
             var endianness = Bindings.bindOnSuccess(
                 FSharpFunc<ReaderMetadataAndHeader, Bindings.Result<ReaderMetadataAndHeader, string>>
                     .FromConverter(determineEndianness),
-                header);
+                readSectionHeader(Tuple.Create(stream, metadata)));
+            var header = Bindings.bindOnSuccess(
+                FSharpFunc<ReaderMetadataAndHeader, Bindings.Result<ReaderMetadataAndHeader, string>>
+                    .FromConverter(checkSectionHeaderLength),
+                endianness);
             return Bindings.bindOnSuccess(
                 FSharpFunc<ReaderMetadataAndHeader, Bindings.Result<ReaderAndMetadata, string>>
                     .FromConverter(readLinkTypes),
-                endianness);
+                header);
         }
 
         public static Bindings.Result<Bindings.Result<ReaderAndMetadata, string>, IByteReader>

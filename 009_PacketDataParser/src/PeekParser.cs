@@ -96,8 +96,8 @@ namespace PacketData.Parser
               // update the dot11 rate
               rate,
               // update the channel
-              pd.PlcpInfo.ChannelNumber,
               (int)channelNumber,
+              pd.PlcpInfo.ChannelFrequencyMhz,
               pd.PlcpInfo.Turbo,
               pd.PlcpInfo.CckEncoding,
               pd.PlcpInfo.OfdmEncoding,
@@ -412,7 +412,7 @@ namespace PacketData.Parser
               pd.PlcpInfo.ShortGuardInterval,
 
               rate,
-              (int)rssi,
+              pd.PlcpInfo.ChannelNumber,
               pd.PlcpInfo.ChannelFrequencyMhz,
               pd.PlcpInfo.Turbo,
               pd.PlcpInfo.CckEncoding,
@@ -423,7 +423,7 @@ namespace PacketData.Parser
               pd.PlcpInfo.HtBonded,
               pd.PlcpInfo.HtSecondaryAbove,
 
-              pd.PlcpInfo.Rssi,
+              (int)rssi,
               pd.PlcpInfo.HtBandwidth,
               pd.PlcpInfo.HtShortGi,
               pd.PlcpInfo.HtGreenfield,

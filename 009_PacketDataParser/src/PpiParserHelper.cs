@@ -40,8 +40,8 @@ namespace PacketData.Parser
 
             return new Header(details.version, details.aligned, details.length, details.linkType, fcsPresent, fcsIsBad, dataRateMbps,
                               ByteConverters.bytesToUInt16(ArrayModule.GetSubArray(field.data, 12, 2)), // chanfreq
-                              (short)ArrayModule.GetSubArray(field.data, 18, 1)[0],                   // pwr
-                              (short)ArrayModule.GetSubArray(field.data, 19, 1)[0],                   // avgnoise
+                              (short)(sbyte)ArrayModule.GetSubArray(field.data, 18, 1)[0],            // pwr
+                              (short)(sbyte)ArrayModule.GetSubArray(field.data, 19, 1)[0],            // avgnoise
                               ofdm, cck, twoGhz, fiveGhz, details.greenfield, details.retransmit, details.channel40MHz, details.shortGuard);
         }
 
@@ -52,8 +52,8 @@ namespace PacketData.Parser
                 return details;
             }
             bool greenfield = (field.data[0] & 1) == 1;
-            bool shortGuard = (field.data[0] & 2) == 2;
-            bool channel40MHz = (field.data[0] & 4) == 4;
+            bool shortGuard = (field.data[0] & 4) == 4;
+            bool channel40MHz = (field.data[0] & 2) == 2;
             return new Header(details.version, details.aligned, details.length, details.linkType, details.fcsPresent, details.fcsValid,
                               details.dataRateMbps, details.channel, details.antSignal, details.antNoise, details.ofdm, details.cck, details.twoGhz,
                               details.fiveGhz, greenfield, (field.data[0] & 8) == 8,

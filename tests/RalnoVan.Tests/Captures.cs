@@ -85,20 +85,22 @@ namespace RalnoVan.Tests
             return Cat(parts.ToArray());
         }
 
-        public static byte[] PcapNg(ushort linkType, params byte[][] packets)
+        public static byte[] PcapNg(ushort linkType, bool bigEndian, params byte[][] packets)
         {
+            Func<uint, byte[]> u32 = bigEndian ? U32Be : U32;
+            Func<int, byte[]> u16 = bigEndian ? U16Be : U16;
             var parts = new List<byte[]>
             {
-                U32(0x0A0D0D0A), U32(28), U32(0x1A2B3C4D), U16(1), U16(0), BitConverter.GetBytes(-1L), U32(28),
-                U32(1), U32(20), U16(linkType), U16(0), U32(65535), U32(20)
+                u32(0x0A0D0D0A), u32(28), u32(0x1A2B3C4D), u16(1), u16(0), BitConverter.GetBytes(-1L), u32(28),
+                u32(1), u32(20), u16(linkType), u16(0), u32(65535), u32(20)
             };
             ulong timestamp = 5000000;
             foreach (byte[] packet in packets)
             {
                 int padded = (packet.Length + 3) / 4 * 4;
                 uint length = (uint)(32 + padded);
-                parts.Add(Cat(U32(6), U32(length), U32(0), U32((uint)(timestamp >> 32)), U32((uint)timestamp),
-                    U32((uint)packet.Length), U32((uint)packet.Length), packet, new byte[padded - packet.Length], U32(length)));
+                parts.Add(Cat(u32(6), u32(length), u32(0), u32((uint)(timestamp >> 32)), u32((uint)timestamp),
+                    u32((uint)packet.Length), u32((uint)packet.Length), packet, new byte[padded - packet.Length], u32(length)));
                 timestamp += 1000;
             }
             return Cat(parts.ToArray());
@@ -118,10 +120,10 @@ namespace RalnoVan.Tests
                 new[] { (byte)rate, (byte)channel }, new byte[2], frame);
         }
 
-        public static byte[] PeekV2(byte[] frame, uint frequency, uint durationUs, int rssi)
+        public static byte[] PeekV2(byte[] frame, uint channel, uint durationUs, int rssi)
         {
             return Cat(new byte[] { 0x00, 0xFF, 0xAB, 0xCD, 2 }, U32Be(55), U32Be(0), U16Be(frame.Length), U16Be(frame.Length),
-                U32Be(frequency), new byte[4], U32Be(durationUs), new byte[2], new[] { (byte)rssi, (byte)0 }, new byte[8],
+                U32Be(channel), new byte[4], U32Be(durationUs), new byte[2], new[] { (byte)rssi, (byte)0 }, new byte[8],
                 new byte[4], new byte[10], frame);
         }
 
@@ -131,9 +133,9 @@ namespace RalnoVan.Tests
             return Cat(new byte[8], U32Be(length), U32Be(length), U16Be(tenthsMbps), new[] { (byte)channel, (byte)rssi }, frame);
         }
 
-        public static byte[] AirMagnet(byte[] frame, int channel, int tenthsMbps)
+        public static byte[] AirMagnet(byte[] frame, int rssi, int tenthsMbps)
         {
-            return Cat(new byte[] { 0x41, 0x52, 0x43, 0x46 }, new byte[13], new[] { (byte)channel, (byte)tenthsMbps }, new byte[5], frame);
+            return Cat(new byte[] { 0x41, 0x52, 0x43, 0x46 }, new byte[13], new[] { (byte)rssi, (byte)tenthsMbps }, new byte[5], frame);
         }
 
         /// <summary>

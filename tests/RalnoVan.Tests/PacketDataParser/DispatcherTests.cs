@@ -10,6 +10,7 @@ using PacketData.Parser;
 using PacketData.Utility;
 using Xunit;
 using static RalnoVan.Tests.Captures;
+using PpiRecords = PacketData.Model.Ppi;
 
 namespace RalnoVan.Tests.PacketDataParser
 {
@@ -81,15 +82,18 @@ namespace RalnoVan.Tests.PacketDataParser
         [Fact]
         public void PcapNgWithRadioTapGivesTheSameDescriptors()
         {
-            var parsed = Parse(PcapNg(127, RadioTapRecords()));
+            var parsed = Parse(PcapNg(127, false, RadioTapRecords()));
             AssertRadioTapCapture(parsed);
             Assert.Equal(5001000ul, parsed.Packets[1].TimestampInUs);
         }
 
         [Fact]
-        public void BigEndianPcapIsReadInItsByteOrder()
+        public void BigEndianPcapAndPcapNgAreReadInTheirByteOrder()
         {
             AssertRadioTapCapture(Parse(Pcap(127, true, RadioTapRecords())));
+            var parsed = Parse(PcapNg(127, true, RadioTapRecords()));
+            AssertRadioTapCapture(parsed);
+            Assert.Equal(5001000ul, parsed.Packets[1].TimestampInUs);
         }
 
         [Fact]
@@ -108,32 +112,47 @@ namespace RalnoVan.Tests.PacketDataParser
             Assert.False(parsed.Bssids.Single(b => b.ParsedInfo.Ssid == "other channel").ParsedInfo.Rsn);
         }
 
-        public static TheoryData<string, byte[], int, float, int> HeaderKinds()
+        public static TheoryData<string, byte[], int, int, float, int> HeaderKinds()
         {
             byte[] frame = Data(Ap, Station, Server, toDs: true, fromDs: false);
-            return new TheoryData<string, byte[], int, float, int>
+            return new TheoryData<string, byte[], int, int, float, int>
             {
-                // kind, capture, channel or frequency (MHz) the header gives, rate, RSSI
-                { "ppi", Pcap(192, false, Ppi(2412, 12, -50).Concat(frame).ToArray()), 2412, 6f, -50 },
-                { "prism", Pcap(119, false, Prism(11, -45, 22).Concat(frame).ToArray()), 11, 11f, -45 },
-                { "peek v1", Pcap(1, false, OverUdp(PeekV1(frame, 108, 36))), 36, 54f, 200 },
-                { "peek v2", Pcap(1, false, OverUdp(PeekV2(frame, 5180, (uint)frame.Length, 40))), 5180, 8f, 40 },
-                { "type 0/3", Pcap(1, false, OverUdp(Type0Or3(frame, 540, 44, 30))), 44, 54f, 30 },
-                { "airmagnet", Pcap(1, false, OverUdp(AirMagnet(frame, 149, 240))), 149, 24f, 0 },
-                { "ppi over udp", Pcap(1, false, OverUdp(new byte[16].Concat(Ppi(5200, 36, -62)).Concat(frame).ToArray())), 5200, 18f, -62 },
+                // kind, capture, channel and frequency (MHz) the header gives, rate, RSSI
+                { "ppi", Pcap(192, false, Ppi(2412, 12, -50).Concat(frame).ToArray()), 1, 2412, 6f, -50 },
+                { "prism", Pcap(119, false, Prism(11, -45, 22).Concat(frame).ToArray()), 11, 0, 11f, -45 },
+                { "peek v1", Pcap(1, false, OverUdp(PeekV1(frame, 108, 36))), 36, 0, 54f, 200 },
+                { "peek v2", Pcap(1, false, OverUdp(PeekV2(frame, 36, (uint)frame.Length, 40))), 36, 0, 8f, 40 },
+                { "type 0/3", Pcap(1, false, OverUdp(Type0Or3(frame, 540, 44, 30))), 44, 0, 54f, 30 },
+                { "airmagnet", Pcap(1, false, OverUdp(AirMagnet(frame, 60, 240))), 0, 0, 24f, 60 },
+                { "radiotap mcs 9", Pcap(127, false, RadioTap(2437, 0x89, -40).Concat(frame).ToArray()), 6, 2437, 26f, -40 },
+                { "ppi over udp", Pcap(1, false, OverUdp(new byte[16].Concat(Ppi(5200, 36, -62)).Concat(frame).ToArray())), 40, 5200, 18f, -62 },
             };
         }
 
         [Theory]
         [MemberData(nameof(HeaderKinds))]
-        public void EveryCaptureHeaderKindLeadsToThe80211Frame(string kind, byte[] capture, int channelOrFrequency, float rate, int rssi)
+        public void EveryCaptureHeaderKindLeadsToThe80211Frame(string kind, byte[] capture, int channel, int frequency, float rate, int rssi)
         {
             PacketDescriptor packet = Assert.Single(Parse(capture).Packets);
             Assert.Equal((Ap, Station, Server), (packet.MacAddress1, packet.MacAddress2, packet.MacAddress3));
-            Assert.Contains(channelOrFrequency, new[] { packet.PlcpInfo.ChannelNumber, packet.PlcpInfo.ChannelFrequencyMhz });
+            Assert.Equal((channel, frequency), (packet.PlcpInfo.ChannelNumber, packet.PlcpInfo.ChannelFrequencyMhz));
             Assert.Equal(rate, packet.PlcpInfo.DataRateMbps);
             Assert.Equal(rssi, packet.PlcpInfo.Rssi);
             Assert.True(packet.IsValid, kind);
+        }
+
+        [Fact]
+        public void PpiFieldsGiveSignedDbmAndTheHtFlagsOfTheirOwnBits()
+        {
+            byte[] common = new byte[20];
+            common[18] = unchecked((byte)-50);
+            common[19] = unchecked((byte)-90);
+            PpiRecords.Header header = PpiParserHelper.parseField(new PpiRecords.Field(2, common), PpiRecords.Defaults.defaultHeader);
+            Assert.Equal(((short)-50, (short)-90), (header.antSignal, header.antNoise));
+
+            PpiRecords.Header wide = PpiParserHelper.parseField(new PpiRecords.Field(3, new byte[] { 0x02, 0, 0, 0 }), header);
+            PpiRecords.Header shortGuard = PpiParserHelper.parseField(new PpiRecords.Field(3, new byte[] { 0x04, 0, 0, 0 }), header);
+            Assert.Equal((true, false, false, true), (wide.channel40MHz, wide.shortGuard, shortGuard.channel40MHz, shortGuard.shortGuard));
         }
 
         [Fact]
