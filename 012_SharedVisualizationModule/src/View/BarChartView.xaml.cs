@@ -62,8 +62,8 @@ namespace SharedVisualizationModule.View
 
 		public string BarChartHeight
 		{
-			get;
-			set;
+			get { return (string)GetValue(BarChartHeightProperty); }
+			set { SetValue(BarChartHeightProperty, value); }
 		}
 
 		public Dictionary<double, double> DataDictionary

@@ -20,29 +20,24 @@ namespace SharedVisualizationModule.View
             InitializeComponent();
         }
 
-        /// <summary>
-        /// The owner type passed to Register is ParentActiveSelectionView, not this class. These
-        /// properties are therefore registered on that type, and WPF allows a given name to be
-        /// registered only once per owner type.
-        /// </summary>
         public static readonly DependencyProperty BssidListProperty =
             DependencyProperty.Register("BssidList", typeof(ObservableCollection<BssidModel>),
-                typeof(ParentActiveSelectionView)
+                typeof(ParentAssociatedDataTableView)
                 );
 
         public static readonly DependencyProperty ClientListProperty =
             DependencyProperty.Register("ClientList", typeof(ObservableCollection<ClientModel>),
-                typeof(ParentActiveSelectionView)
+                typeof(ParentAssociatedDataTableView)
                 );
 
         public static readonly DependencyProperty BssidGroupListProperty =
             DependencyProperty.Register("BssidGroupList", typeof(ObservableCollection<GroupModelData>),
-                typeof(ParentActiveSelectionView)
+                typeof(ParentAssociatedDataTableView)
                 );
 
         public static readonly DependencyProperty SubframeListProperty =
             DependencyProperty.Register("SubframeList", typeof(ObservableCollection<TenTupleMutable>),
-                typeof(ParentActiveSelectionView)
+                typeof(ParentAssociatedDataTableView)
                 );
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace SharedVisualizationModule.ViewModel
 		//################################################################################
 		public Double ItsRange
 		{
-			get;
+			get { return ItsMaxValue - ItsMinValue; }
 		}
 	}
 }

@@ -27,7 +27,7 @@ namespace SharedVisualizationModule.ViewModel
 		//################################################################################
 		public TimeSpan ItsRange
 		{
-			get;
+			get { return ItsMaxValue - ItsMinValue; }
 		}
 	}
 }
