@@ -44,10 +44,7 @@ namespace RalnoVan.Analyzer.Models
             set { this._itsRestransmitsPercent = value; }
         }
 
-        /// <summary>
-        /// Get-only and never assigned here, so it is always false unless a constructor sets it.
-        /// </summary>
-        public bool ItsPercentagesArePossibleFlag { get;}
+        public bool ItsPercentagesArePossibleFlag { get; set; }
         #endregion
     }
 }

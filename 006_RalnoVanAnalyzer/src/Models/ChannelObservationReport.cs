@@ -29,14 +29,10 @@ namespace RalnoVan.Analyzer.Models
             set { _itsAirTimeBreakdownData = value; }
         }
 
-        /// <summary>
-        /// The setter is private and nothing here sets it, so the value stays 0 unless set inside
-        /// this class.
-        /// </summary>
         public int ItsChannel
         {
             get { return _itsChannel; }
-            private set { _itsChannel = value; }
+            set { _itsChannel = value; }
         }
         #endregion
     }
