@@ -5,7 +5,7 @@ namespace Filters.Views
     /// <summary>
     /// User control hosting the filter tabs; its layout is defined in XAML.
     /// </summary>
-    public class FilterTabsView : UserControl
+    public partial class FilterTabsView : UserControl
     {
     }
 }

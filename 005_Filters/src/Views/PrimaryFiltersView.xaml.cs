@@ -5,7 +5,7 @@ namespace Filters.Views
     /// <summary>
     /// User control for the primary filters; its layout is defined in XAML.
     /// </summary>
-    public class PrimaryFiltersView : UserControl
+    public partial class PrimaryFiltersView : UserControl
     {
     }
 }
