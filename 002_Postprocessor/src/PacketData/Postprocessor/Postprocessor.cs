@@ -90,10 +90,11 @@ namespace PacketData.Postprocessor
             {
                 aps = new List<WiFiAccessPoint>();
             }
-
-            // This is cleared on both the success and the cancel path, so the monitor loop always
-            // ends.
-            this.monitorBssidFlag = false;
+            finally
+            {
+                // This is cleared on every path, a failure too, so the monitor loop always ends.
+                this.monitorBssidFlag = false;
+            }
             progress.Report(1d);
             List<WiFiAccessPoint> aps2 = aps.ToList();
             return aps2;
@@ -129,11 +130,6 @@ namespace PacketData.Postprocessor
                 progress.maximum = this.PACKET_TO_LIST_PROGRESS_MAX; 
 
                 var packets2 = new List<ManagedPacketDescriptor>(collectionTask);
-
-                // On cancellation these stay set, so the packet monitor keeps polling.
-                this.monitorPacketsFlag = false;
-                this.progressNotifier.ItsActiveFlag = false;
-                progress.Report(1d);
                 packets = packets2;
             }
             catch (OutOfMemoryException)
@@ -144,6 +140,14 @@ namespace PacketData.Postprocessor
             catch (OperationCanceledException)
             {
                 packets = new List<ManagedPacketDescriptor>();
+            }
+            finally
+            {
+                // Cleared on every path, a cancellation too, so the packet monitor stops and the
+                // notifier leaves its running state.
+                this.monitorPacketsFlag = false;
+                this.progressNotifier.ItsActiveFlag = false;
+                progress.Report(1d);
             }
 
             return packets;
