@@ -7,10 +7,10 @@ internal static class PacketQueueState
     internal static PacketEngine.OutPacket[] OutPackets;
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    internal static int SentCount;
+    internal static int ProcessedCount;
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    internal static int NextId;
+    internal static int StageTotal;
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     internal static int ErrorCount;
@@ -21,9 +21,10 @@ internal static class PacketQueueState
         // as they stand.
         EpochStart = new System.DateTime(1970, 1, 1, 0, 0, 0);
         OutPackets = new PacketEngine.OutPacket[0];
-        SentCount = 0;
-        // Ids start at 1, so 0 is never handed out as a first id.
-        NextId = 1;
+        ProcessedCount = 0;
+        // The stage total starts at 1, so the packet monitor reads 0 rather than NaN before a
+        // stage sets it.
+        StageTotal = 1;
     }
 }
 
@@ -31,7 +32,7 @@ internal static class PacketQueueState
 internal static class AccessPointConverter
 {
     /// <summary>
-    /// Backed by ScanCounters.ScanTick, so every reader and writer of either name shares one
+    /// Backed by ScanCounters.ScanCount, so every reader and writer of either name shares one
     /// counter, with no locking.
     /// </summary>
     [Microsoft.FSharp.Core.CompilationMapping(Microsoft.FSharp.Core.SourceConstructFlags.Value)]
@@ -39,37 +40,36 @@ internal static class AccessPointConverter
     {
         get
         {
-            return ScanCounters.ScanTick;
+            return ScanCounters.ScanCount;
         }
         
         set
         {
-            ScanCounters.ScanTick = value;
+            ScanCounters.ScanCount = value;
         }
     }
 
     /// <summary>
-    /// Backed by ScanCounters.ScanLimit, which starts at 1, so it reads 1 before any ConvertAll
-    /// call.
+    /// Backed by ScanCounters.LastBssidCount, which starts at 1, so it reads 1 before any
+    /// ConvertAll call.
     /// </summary>
     [Microsoft.FSharp.Core.CompilationMapping(Microsoft.FSharp.Core.SourceConstructFlags.Value)]
     internal static int LastBssidCount
     {
         get
         {
-            return ScanCounters.ScanLimit;
+            return ScanCounters.LastBssidCount;
         }
         
         set
         {
-            ScanCounters.ScanLimit = value;
+            ScanCounters.LastBssidCount = value;
         }
     }
 
     internal static void IncrementScanCount()
     {
         AccessPointConverter.ScanCount++;
-        return;
     }
 
     internal static System.Collections.Generic.List<float> ToFloatList(System.Collections.Generic.List<double> values)
@@ -85,7 +85,6 @@ internal static class AccessPointConverter
     internal static RalnoVan.Shared.CoreWiFi.WiFiAccessPoint ToAccessPoint(PacketEngine.Bssid bssid)
     {
         RalnoVan.Shared.CoreWiFi.WiFiAccessPoint accessPoint;
-        int ieState;
         accessPoint = new RalnoVan.Shared.CoreWiFi.WiFiAccessPoint();
         accessPoint.ItsWpsFlag = bssid.ItsWpsFlag;
         accessPoint.Its80211gProtectionFlag = bssid.ItsGProtectionFlag;
@@ -102,10 +101,6 @@ internal static class AccessPointConverter
         // GenericEqualityIntrinsic against null is a reference check here, so a missing element
         // array takes the empty branch and an empty but present array still goes to the parser.
         if (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityIntrinsic<byte[]>(bssid.ItsInformationElementBytes, null))
-            ieState = 0;
-        else
-            ieState = 1;
-        if (ieState == 0)
         {
             accessPoint.ItsRawIeData = new System.Collections.Generic.List<byte>();
         }
@@ -161,7 +156,6 @@ internal static class AccessPointConverter
         internal FloatCollector(System.Collections.Generic.List<float> target)
         {
             this.@out = target;
-            return;
         }
 
         public override Microsoft.FSharp.Core.Unit Invoke(float n)
@@ -179,7 +173,6 @@ internal static class AccessPointConverter
         [System.Diagnostics.DebuggerNonUserCode]
         internal DoubleToFloatConverter()
         {
-            return;
         }
 
         public override float Invoke(double n)
@@ -196,7 +189,6 @@ internal static class AccessPointConverter
         [System.Diagnostics.DebuggerNonUserCode]
         internal BssidToAccessPointMapper()
         {
-            return;
         }
 
         public override RalnoVan.Shared.CoreWiFi.WiFiAccessPoint Invoke(PacketEngine.Bssid bssid)
@@ -214,7 +206,6 @@ internal static class AccessPointConverter
         internal AccessPointListAsyncFactory(Microsoft.FSharp.Collections.FSharpList<PacketEngine.Bssid> bssids)
         {
             this.bssidList = bssids;
-            return;
         }
 
         public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Collections.FSharpList<RalnoVan.Shared.CoreWiFi.WiFiAccessPoint>> Invoke(Microsoft.FSharp.Core.Unit unitVar)
@@ -231,16 +222,16 @@ internal static class AccessPointConverter
 internal static class ScanCounters
 {
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    internal static int ScanTick;
+    internal static int ScanCount;
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    internal static int ScanLimit;
+    internal static int LastBssidCount;
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     internal static int ScanReserved;
 
     static ScanCounters()
     {
-        ScanTick = 0;
-        ScanLimit = 1;
+        ScanCount = 0;
+        LastBssidCount = 1;
     }
 }
 

@@ -9,7 +9,7 @@ internal static class MonitorWorkflows
         FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
         return builder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(start =>
             builder.While(
-                FSharpFunc<Unit, bool>.FromConverter(check => postprocessor.monitorBssidFlag == true),
+                FSharpFunc<Unit, bool>.FromConverter(check => postprocessor.monitorBssidFlag),
                 builder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(step =>
                 {
                     // Integer counts are cast to double so the ratio is fractional. A
@@ -26,12 +26,12 @@ internal static class MonitorWorkflows
         FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
         return builder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(start =>
             builder.While(
-                FSharpFunc<Unit, bool>.FromConverter(check => postprocessor.monitorPacketsFlag == true),
+                FSharpFunc<Unit, bool>.FromConverter(check => postprocessor.monitorPacketsFlag),
                 builder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(step =>
                 {
-                    // ProcessedCount over StageMarker, where StageMarker is the input packet
+                    // ProcessedCount over StageTotal, where StageTotal is the input packet
                     // count. For example, 250 of 1000 gives 0.25.
-                    double progressValue = (double)PacketProcessing.ProcessedCount / (double)PacketProcessing.StageMarker;
+                    double progressValue = (double)PacketProcessing.ProcessedCount / (double)PacketProcessing.StageTotal;
                     // Polls every 10 ms, which is tighter than the BSSID monitor.
                     return ReportAndSleep(builder, postprocessor, progressValue, 10);
                 })))));

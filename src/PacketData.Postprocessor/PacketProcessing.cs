@@ -60,14 +60,14 @@ internal static class PacketProcessing
 
     internal static int ProcessedCount
     {
-        get { return PacketQueueState.SentCount; }
-        set { PacketQueueState.SentCount = value; }
+        get { return PacketQueueState.ProcessedCount; }
+        set { PacketQueueState.ProcessedCount = value; }
     }
 
-    internal static int StageMarker
+    internal static int StageTotal
     {
-        get { return PacketQueueState.NextId; }
-        set { PacketQueueState.NextId = value; }
+        get { return PacketQueueState.StageTotal; }
+        set { PacketQueueState.StageTotal = value; }
     }
 
     internal static void IncrementProcessedCount() { ProcessedCount++; }
@@ -128,7 +128,7 @@ internal static class PacketProcessing
         {
             return false;
         }
-        return ((Packet)packet).ItsMacAddress2 == (long)descriptor.ItsReceiverMacAddress.ItsUlongValue;
+        return packet.ItsMacAddress2 == (long)descriptor.ItsReceiverMacAddress.ItsUlongValue;
     }
 
     /// <summary>
@@ -139,9 +139,9 @@ internal static class PacketProcessing
     internal static void AssignTransmitterFromPacket(ManagedPacketDescriptor descriptor, int index)
     {
         OutPacket packet = GetPacketAt(index);
-        if (((Packet)packet).ItsType == FrameType.Data && MatchesReceiverAddress(descriptor, packet, null))
+        if (packet.ItsType == FrameType.Data && MatchesReceiverAddress(descriptor, packet, null))
         {
-            descriptor.ItsTransmitterMacAddress = new RalnoVan.WiFi.Models.MacAddress((ulong)((Packet)packet).ItsMacAddress1);
+            descriptor.ItsTransmitterMacAddress = new RalnoVan.WiFi.Models.MacAddress((ulong)packet.ItsMacAddress1);
             descriptor.ItsSourceMacAddress = descriptor.ItsTransmitterMacAddress;
         }
     }
@@ -152,7 +152,7 @@ internal static class PacketProcessing
         {
             return false;
         }
-        return (long)descriptor.ItsReceiverMacAddress.ItsUlongValue == ((Packet)packet).ItsMacAddress2;
+        return (long)descriptor.ItsReceiverMacAddress.ItsUlongValue == packet.ItsMacAddress2;
     }
 
     /// <summary>
@@ -164,16 +164,16 @@ internal static class PacketProcessing
         OutPacket previous = GetPacketAt(previousIndex);
         OutPacket next = GetPacketAt(nextIndex);
 
-        if (((Packet)previous).ItsSuperType == FrameSuperType.Rts && MatchesPacketAddress(descriptor, previous))
+        if (previous.ItsSuperType == FrameSuperType.Rts && MatchesPacketAddress(descriptor, previous))
         {
-            descriptor.ItsTransmitterMacAddress = new RalnoVan.WiFi.Models.MacAddress((ulong)((Packet)previous).ItsMacAddress1);
+            descriptor.ItsTransmitterMacAddress = new RalnoVan.WiFi.Models.MacAddress((ulong)previous.ItsMacAddress1);
             descriptor.ItsSourceMacAddress = descriptor.ItsTransmitterMacAddress;
             return;
         }
 
-        if (((Packet)next).ItsType == FrameType.Data && MatchesPacketAddress(descriptor, next))
+        if (next.ItsType == FrameType.Data && MatchesPacketAddress(descriptor, next))
         {
-            descriptor.ItsTransmitterMacAddress = new RalnoVan.WiFi.Models.MacAddress((ulong)((Packet)next).ItsMacAddress1);
+            descriptor.ItsTransmitterMacAddress = new RalnoVan.WiFi.Models.MacAddress((ulong)next.ItsMacAddress1);
             descriptor.ItsSourceMacAddress = descriptor.ItsTransmitterMacAddress;
         }
     }
@@ -275,7 +275,7 @@ internal static class PacketProcessing
     internal static uint ComputeFrameSupertype(Packet packet)
     {
         int shift = (int)packet.ItsSubType + 4;
-        return (uint)(int)packet.ItsType * 4u | 1u << shift;
+        return (uint)packet.ItsType * 4u | 1u << shift;
     }
 
     /// <summary>
@@ -286,39 +286,39 @@ internal static class PacketProcessing
     {
         ManagedPacketDescriptor descriptor = new ManagedPacketDescriptor()
         {
-            ItsFromDsFlag = ((Packet)packet).ItsFromDsFlag
+            ItsFromDsFlag = packet.ItsFromDsFlag
         };
-        descriptor.ItsToDsFlag = ((Packet)packet).ItsToDsFlag;
-        uint airTimeUs = ((Packet)packet).ItsAirTimeUs;
+        descriptor.ItsToDsFlag = packet.ItsToDsFlag;
+        uint airTimeUs = packet.ItsAirTimeUs;
         // Microseconds to milliseconds, e.g. 2500 us becomes 2.5 ms.
         descriptor.ItsAirTimeMs = airTimeUs / 1000d;
-        descriptor.ItsByteCount = ((Packet)packet).ItsPacketLength;
-        descriptor.ItsChannel = (uint)((Packet)packet).ItsPlcpChannelNumber;
-        descriptor.ItsDataRate = (double)((Packet)packet).ItsDataRateMbps;
-        descriptor.ItsDuration = ((Packet)packet).ItsDuration;
-        descriptor.ItsFrameType = (uint)(int)((Packet)packet).ItsType;
+        descriptor.ItsByteCount = packet.ItsPacketLength;
+        descriptor.ItsChannel = (uint)packet.ItsPlcpChannelNumber;
+        descriptor.ItsDataRate = packet.ItsDataRateMbps;
+        descriptor.ItsDuration = packet.ItsDuration;
+        descriptor.ItsFrameType = (uint)packet.ItsType;
         // Stored as subtype << 4 so it compares directly with the subtype constants, e.g. subtype
         // 8 gives 128 (Beacon).
-        descriptor.ItsFrameSubtype = (uint)(int)((Packet)packet).ItsSubType * 16u;
+        descriptor.ItsFrameSubtype = (uint)packet.ItsSubType * 16u;
         descriptor.ItsFrameSupertype = ComputeFrameSupertype(packet);
         // One microsecond is 10 DateTime ticks of 100 ns, e.g. 1500 us is 15000 ticks. The result
         // is an offset from TimestampEpoch, read as UTC and then shown in local time.
-        long timestampTicks = ((Packet)packet).ItsTimestampInUs * 10L;
+        long timestampTicks = packet.ItsTimestampInUs * 10L;
         DateTime timestamp = new DateTime(timestampTicks + TimestampEpoch.Ticks, DateTimeKind.Utc);
         descriptor.ItsTimeStamp = timestamp.ToLocalTime();
-        descriptor.ItsPacketCount = (uint)((Packet)packet).ItsId;
-        descriptor.ItsPhyType = ((Packet)packet).ItsPhyType;
+        descriptor.ItsPacketCount = (uint)packet.ItsId;
+        descriptor.ItsPhyType = packet.ItsPhyType;
         // The low byte is reinterpreted as signed, e.g. 196 (0xC4) becomes -60.
-        descriptor.ItsRssi = (int)(sbyte)(((Packet)packet).ItsRssi & 255);
-        descriptor.ItsRetryFlag = ((Packet)packet).ItsRetryFlag;
-        descriptor.ItsReceiverMacAddress = new RalnoVan.WiFi.Models.MacAddress((ulong)((Packet)packet).ItsMacAddress1);
+        descriptor.ItsRssi = (sbyte)(packet.ItsRssi & 255);
+        descriptor.ItsRetryFlag = packet.ItsRetryFlag;
+        descriptor.ItsReceiverMacAddress = new RalnoVan.WiFi.Models.MacAddress((ulong)packet.ItsMacAddress1);
         // Any non-zero value makes the matchers and the validity filters skip this descriptor.
-        descriptor.ItsProblemFlags = ((Packet)packet).ItsValidFlag ? (byte)0 : (byte)1;
+        descriptor.ItsProblemFlags = packet.ItsValidFlag ? (byte)0 : (byte)1;
         // Only a positive address 2 is used. Zero, or a value with the top bit set when read as
         // long, leaves the transmitter unresolved.
-        if (((Packet)packet).ItsMacAddress2 > 0L)
+        if (packet.ItsMacAddress2 > 0L)
         {
-            descriptor.ItsTransmitterMacAddress = new RalnoVan.WiFi.Models.MacAddress((ulong)((Packet)packet).ItsMacAddress2);
+            descriptor.ItsTransmitterMacAddress = new RalnoVan.WiFi.Models.MacAddress((ulong)packet.ItsMacAddress2);
         }
         else
         {
@@ -339,7 +339,7 @@ internal static class PacketProcessing
     internal static ManagedPacketDescriptor ConvertPacket(OutPacket packet)
     {
         ManagedPacketDescriptor descriptor = CreateDescriptor(packet);
-        switch (((Packet)packet).ItsType)
+        switch (packet.ItsType)
         {
             case FrameType.Management:
                 AssignManagementAddresses(descriptor);
@@ -350,7 +350,7 @@ internal static class PacketProcessing
                 AssignDataAddresses(descriptor, packet.ItsPrevOnChannelIndex, packet.ItsNextOnChannelIndex);
                 break;
             case FrameType.Data:
-                AssignAddressesByDirection(descriptor, ((Packet)packet).ItsFromDsFlag, ((Packet)packet).ItsToDsFlag, (ulong)((Packet)packet).ItsMacAddress3, (ulong)((Packet)packet).ItsMacAddress4);
+                AssignAddressesByDirection(descriptor, packet.ItsFromDsFlag, packet.ItsToDsFlag, (ulong)packet.ItsMacAddress3, (ulong)packet.ItsMacAddress4);
                 break;
         }
         ProcessedCount++;
@@ -396,7 +396,7 @@ internal static class PacketProcessing
     {
         // ProcessedCount restarts at 0. Each of the four filtered actions below adds one, so it
         // ends at 4.
-        StageMarker = 4;
+        StageTotal = 4;
         ProcessedCount = 0;
         FSharpFunc<ManagedPacketDescriptor, bool> validBssid = new ValidBssidFilter();
         FSharpFunc<ManagedPacketDescriptor, bool> validClient = new ValidClientFilter();

@@ -96,8 +96,7 @@ namespace PacketData.Postprocessor
                 this.monitorBssidFlag = false;
             }
             progress.Report(1d);
-            List<WiFiAccessPoint> aps2 = aps.ToList();
-            return aps2;
+            return aps.ToList();
 	    }
 
         /// <summary>
@@ -114,7 +113,7 @@ namespace PacketData.Postprocessor
 
                 // Each band begins at the old maximum. For example, if the maximum was 0.5 and the
                 // collection max is 0.7, this band covers 0.5 to 0.7.
-                this.progress.minimum = this.progress.maximum;   // first half is packet stuff
+                this.progress.minimum = this.progress.maximum;
                 this.progress.maximum = this.PACKET_COLLECTION_PROGRESS_MAX;
 
                 // This runs the parallel conversion synchronously. It is not a deferred task, and
@@ -129,8 +128,7 @@ namespace PacketData.Postprocessor
                 progress.minimum = progress.maximum;
                 progress.maximum = this.PACKET_TO_LIST_PROGRESS_MAX; 
 
-                var packets2 = new List<ManagedPacketDescriptor>(collectionTask);
-                packets = packets2;
+                packets = new List<ManagedPacketDescriptor>(collectionTask);
             }
             catch (OutOfMemoryException)
             {

@@ -29,14 +29,14 @@ internal static class RetrievalWorkflows
 
     /// <summary>
     /// The shared counters are reset and sized before the parallel conversion. The monitor divides
-    /// by StageMarker, so it must be set first.
+    /// by StageTotal, so it must be set first.
     /// </summary>
     internal static FSharpList<ManagedPacketDescriptor> CollectPacketDescriptors(IRetriever retriever)
     {
         PacketProcessing.ProcessedCount = 0;
         List<OutPacket> indexedPackets = retriever.GetAllPacketsIndexed();
         FSharpList<OutPacket> inputPackets = SeqModule.ToList(indexedPackets);
-        PacketProcessing.StageMarker = inputPackets.Length;
+        PacketProcessing.StageTotal = inputPackets.Length;
         // Stored as an array in a static buffer. Concurrent runs would overwrite each other's
         // counters and buffer.
         PacketProcessing.PacketBuffer = ArrayModule.OfList(inputPackets);
