@@ -47,10 +47,8 @@ namespace PacketData.Model.Pcap.Header {
         /// here.
         /// </summary>
         public GlobalHeader(uint magicNumber, ushort majorVersion, ushort minorVersion, uint zoneCorrection, uint sigFigs, uint snapLen, uint dataLinkType) {
-            var firstItem = magicNumber;
-            this.magicNumber = firstItem;
-            var num = majorVersion;
-            this.majorVersion = num;
+            this.magicNumber = magicNumber;
+            this.majorVersion = majorVersion;
             this.minorVersion = minorVersion;
             this.zoneCorrection = zoneCorrection;
             this.sigFigs = sigFigs;

@@ -35,8 +35,7 @@ namespace PacketData.Model.Pcap.Header {
         /// the sub-second field.
         /// </summary>
         public PacketHeader(uint timestampSeconds, uint timestampMicroSeconds, uint includedLength, uint originalLength) {
-            var num = timestampSeconds;
-            this.timestampSeconds = num;
+            this.timestampSeconds = timestampSeconds;
             this.timestampMicroSeconds = timestampMicroSeconds;
             this.includedLength = includedLength;
             this.originalLength = originalLength;

@@ -47,10 +47,8 @@ namespace PacketData.Model.PcapNg.Header
         /// Stores the values as given. No field is validated or checked against another.
         /// </summary>
         public SectionHeaderBlock(BlockType blockType, uint blockLength, uint magicNumber, ushort majorVersion, ushort minorVersion, ulong sectionLength, uint blockReadMarker) {
-            BlockType blockType1 = blockType;
-            this.blockType = blockType1;
-            uint num1 = blockLength;
-            this.blockLength = num1;
+            this.blockType = blockType;
+            this.blockLength = blockLength;
             this.magicNumber = magicNumber;
             this.majorVersion = majorVersion;
             this.minorVersion = minorVersion;
