@@ -74,8 +74,7 @@ namespace PacketData.Parser
                 {
                     var validFileData = (Bindings.Result<Tuple<IByteReader, PacketSourceMetadata>, string>.Success)successData;
 
-                    var pcaketSourceMetadata = validFileData.Item.Item2; //source metadata of the valid file
-                    return pcaketSourceMetadata;
+                    return validFileData.Item.Item2; //source metadata of the valid file
                 }
                 else
                 {
@@ -150,7 +149,7 @@ namespace PacketData.Parser
                 var descriptorKey = ((ulong)packetDescriptor.PlcpInfo.ChannelNumber << 48) + packetDescriptor.BssidDescriptor.Bssid;
                 // TryAdd keeps the first descriptor seen for a key, so later frames from the same
                 // access point on the same channel are ignored.
-                var insertSucceeded = bssidDescriptors.TryAdd(descriptorKey, packetDescriptor.BssidDescriptor);
+                bssidDescriptors.TryAdd(descriptorKey, packetDescriptor.BssidDescriptor);
             }
         }
     }

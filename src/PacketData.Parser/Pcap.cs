@@ -26,7 +26,7 @@ namespace PacketData.Parser
         {
             byte[] headerBytes = reader.ReadBytes(20, 0, false);
             PcapHeader.GlobalHeader header = PcapHelper.fillGlobalHeaderFromBytes(headerBytes, endianness);
-            Enm.LinkType linkType = (Enm.LinkType)(int)header.DataLinkType;
+            Enm.LinkType linkType = (Enm.LinkType)header.DataLinkType;
             PSM metadata = new PSM(Enm.PacketSourceType.Pcap, endianness, new Enm.LinkType[]
       {
         linkType

@@ -257,8 +257,8 @@ namespace PacketData.Parser
         {
             // The block type is only peeked, because parseEnhancedPacket reads the block from its
             // start.
-            var getBlockType = (BlockType)(int)ByteConverters.bytesToUInt32(source.PeekBytes(4, 0, true));
-            switch (getBlockType)
+            var blockType = (BlockType)ByteConverters.bytesToUInt32(source.PeekBytes(4, 0, true));
+            switch (blockType)
             {
                 case BlockType.EnhancedPacket:
                     return parseEnhancedPacket(linkTypes, pd, source);

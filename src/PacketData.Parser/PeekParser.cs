@@ -120,9 +120,8 @@ namespace PacketData.Parser
               pd.PlcpInfo.VhtMcsNss2,
               pd.PlcpInfo.VhtMcsNss3);
 
-          PacketDescriptor plcpDescriptor = pd;
-          plcpDescriptor.PlcpInfo = updatedPlcp;
-          plcpDescriptor.DataRateMbps = updatedPlcp.DataRateMbps;
+          pd.PlcpInfo = updatedPlcp;
+          pd.DataRateMbps = updatedPlcp.DataRateMbps;
 
           // Update the navigation - the header cannot extend beyond the captured bytes
           int headerLength = (int)Math.Min(parserOffsetAdjustment, (uint)Math.Max(pd.PacketNavigation.CapturedPacketLength, 0));
@@ -217,9 +216,8 @@ namespace PacketData.Parser
 
           // The rate stored below is in half-megabit units, so a raw byte of 11 becomes 5.5
           // Mbit/s.
-          PacketDescriptor plcpDescriptor = pd;
-          plcpDescriptor.PlcpInfo = updatedPlcp;
-          plcpDescriptor.DataRateMbps = updatedPlcp.DataRateMbps;
+          pd.PlcpInfo = updatedPlcp;
+          pd.DataRateMbps = updatedPlcp.DataRateMbps;
 
           // Update the navigation
           // remember the new offset is the length of the "peek" header
@@ -283,9 +281,8 @@ namespace PacketData.Parser
               pd.PlcpInfo.VhtMcsNss2,
               pd.PlcpInfo.VhtMcsNss3);
 
-          PacketDescriptor plcpDescriptor = pd;
-          plcpDescriptor.PlcpInfo = updatedPlcp;
-          plcpDescriptor.DataRateMbps = updatedPlcp.DataRateMbps;
+          pd.PlcpInfo = updatedPlcp;
+          pd.DataRateMbps = updatedPlcp.DataRateMbps;
 
           // Update the navigation
           int updatedParserOffSet = pd.PacketNavigation.ParserOffset + 20;
@@ -366,9 +363,8 @@ namespace PacketData.Parser
               pd.PlcpInfo.VhtMcsNss2,
               pd.PlcpInfo.VhtMcsNss3);
 
-              var plcpDescriptor = pd;
-              plcpDescriptor.PlcpInfo = updatedPlcp;
-              plcpDescriptor.DataRateMbps = updatedPlcp.DataRateMbps;
+              pd.PlcpInfo = updatedPlcp;
+              pd.DataRateMbps = updatedPlcp.DataRateMbps;
 
               // update the navigation - not much was updated here, as the header is the same
               var updatedParserOffSet = pd.PacketNavigation.ParserOffset + 16;
@@ -376,8 +372,7 @@ namespace PacketData.Parser
               // position.
               var updatedCapturedLength = pd.PacketNavigation.CapturedPacketLength-16;
 
-              var updatedPacketDescriptor = pd;
-              updatedPacketDescriptor.PacketNavigation = new PacketData.Model.PacketNavigation(
+              pd.PacketNavigation = new PacketData.Model.PacketNavigation(
                   pd.PacketNavigation.TotalRecordLength,
                   pd.PacketNavigation.OriginalPacketLength-16,
                   updatedCapturedLength,
@@ -436,9 +431,8 @@ namespace PacketData.Parser
               pd.PlcpInfo.VhtMcsNss2,
               pd.PlcpInfo.VhtMcsNss3);
 
-          PacketDescriptor plcpDescriptor = pd;
-          plcpDescriptor.PlcpInfo = updatedPlcp;
-          plcpDescriptor.DataRateMbps = updatedPlcp.DataRateMbps;
+          pd.PlcpInfo = updatedPlcp;
+          pd.DataRateMbps = updatedPlcp.DataRateMbps;
 
           // Update the navigation
           // remember the new offset is the length of the "registered" header + the peek header
