@@ -16,20 +16,18 @@ internal sealed class IntList
     if (this.count == this.items.Length)
     {
       // When full, capacity doubles, so the seventeenth Add grows 16 slots to 32.
-      int[] by = new int[this.count * 2];
-      System.Array.Copy((System.Array) this.items, 0, (System.Array) by, 0, this.count);
-      this.items = by;
+      int[] grown = new int[this.count * 2];
+      System.Array.Copy(this.items, 0, grown, 0, this.count);
+      this.items = grown;
     }
     this.items[this.count] = value;
-    int num = this.count;
-    this.count = num + 1;
-    return num;
+    return this.count++;
   }
 
   public int[] ToArray()
   {
     int[] result = new int[this.count];
-    System.Array.Copy((System.Array) this.items, 0, (System.Array) result, 0, this.count);
+    System.Array.Copy(this.items, 0, result, 0, this.count);
     return result;
   }
 

@@ -175,10 +175,10 @@ namespace PacketEngine
         public async Task GetData(string entryName, IDatabase database, string entryKey)
         {
             Logging.SimpleLog(LogType.Info, "Opening Isolated PacketEngine");
-            var engine = WrappedFileDataSource.HandleUserSelectedFile(entryName);
+            var reader = WrappedFileDataSource.HandleUserSelectedFile(entryName);
             // ImportData runs on a thread-pool thread so the caller is not blocked. With
             // ConfigureAwait(false), the closing log may run off the caller's context.
-            await Task.Run(() => this.ImportData(database, entryKey, engine)).ConfigureAwait(false);
+            await Task.Run(() => this.ImportData(database, entryKey, reader)).ConfigureAwait(false);
             // Not written if the import throws.
             Logging.SimpleLog(LogType.Info, "Closing Isolated PacketEngine");
         }
