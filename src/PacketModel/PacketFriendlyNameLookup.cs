@@ -15,7 +15,7 @@ namespace PacketModel
         /// </summary>
         private readonly Dictionary<ulong, string> _mac_ssidDictionary;
         [Import]
-        private VendorGenerator _lame;
+        private VendorGenerator _vendorGenerator;
         /// <summary>
         /// Character table used when building display text for names.
         /// </summary>

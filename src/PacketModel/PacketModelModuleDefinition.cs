@@ -13,12 +13,12 @@ namespace PacketModel
         /// for it first.
         /// </summary>
         [Import]
-        private NodeTree _editorCanvas;
+        private NodeTree _nodeTree;
         /// <summary>
         /// Imported for the same reason, so the parser exists before any file is opened.
         /// </summary>
         [Import]
-        private PacketParser _parserLibParser;
+        private PacketParser _packetParser;
 
         /// <summary>
         /// The imports above have composed the tree and the parser by the time the shell calls this.
