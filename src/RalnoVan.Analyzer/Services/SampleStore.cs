@@ -13,7 +13,7 @@ namespace RalnoVan.Analyzer.Services
         /// The initial capacity equals MaxCount, so the list never has to grow while holding up to
         /// that many indices.
         /// </summary>
-        private static readonly List<int> indices = new List<int>(20);
+        private static readonly List<int> indices = new List<int>(MaxCount);
 
         private sealed class Sample
         {

@@ -30,15 +30,15 @@ class IntList
     /// Returns the zero-based index of the stored value. When the array is full, its capacity
     /// doubles, so the 17th Add grows it from 16 to 32.
     /// </summary>
-    public int Add(int di)
+    public int Add(int value)
     {
         if (count == items.Length)
         {
-            int[] numArray = new int[count * 2];
-            Array.Copy(items, 0, numArray, 0, count);
-            items = numArray;
+            int[] grown = new int[count * 2];
+            Array.Copy(items, 0, grown, 0, count);
+            items = grown;
         }
-        items[count] = di;
+        items[count] = value;
         return count++;
     }
 
@@ -47,8 +47,8 @@ class IntList
     /// </summary>
     public int[] ToArray()
     {
-        int[] numArray = new int[count];
-        Array.Copy(items, 0, numArray, 0, count);
-        return numArray;
+        int[] result = new int[count];
+        Array.Copy(items, 0, result, 0, count);
+        return result;
     }
 }
