@@ -9,7 +9,7 @@ namespace Filters.Models
     /// </summary>
     public class FilterElement : NotificationObject, ITabElement
     {
-        private bool _itsExclusionFilterFlag;
+        private bool _itsInclusiveFilterFlag;
         private string _itsFilterText;
         private FilterElementType _itsFilterElementType;
         private Key _itsKey;
@@ -22,14 +22,10 @@ namespace Filters.Models
             set { _itsFilterElementType = value; }
         }
 
-        /// <summary>
-        /// Despite its name, the backing field here is the exclusion flag; the getter returns that
-        /// stored value unchanged.
-        /// </summary>
         public bool ItsInclusiveFilterFlag
         {
-            get { return _itsExclusionFilterFlag; }
-            set { _itsExclusionFilterFlag = value; }
+            get { return _itsInclusiveFilterFlag; }
+            set { _itsInclusiveFilterFlag = value; }
         }
 
         public Key ItsKey

@@ -34,6 +34,6 @@ namespace Filters.Services
         private SubframeFilterViewModel _subframeFilterViewModel;
 
         [Import]
-        private PrimaryFiltersViewModel _topFiltersViewModel;
+        private PrimaryFiltersViewModel _primaryFiltersViewModel;
     }
 }
