@@ -107,7 +107,7 @@ namespace PacketData.Parser
               pd.PlcpInfo.HtBonded,
               pd.PlcpInfo.HtSecondaryAbove,
 
-              (int)subrssi,   // setting RSSI
+              subrssi,   // setting RSSI
               pd.PlcpInfo.HtBandwidth,
               pd.PlcpInfo.HtShortGi,
               pd.PlcpInfo.HtGreenfield,
@@ -132,8 +132,7 @@ namespace PacketData.Parser
           // Because of that clamp, the captured length drops by at most its own value.
           int updatedCapturedLength = pd.PacketNavigation.CapturedPacketLength-headerLength;
 
-          PacketDescriptor updatedDescriptor = pd;
-          updatedDescriptor.PacketNavigation = new PacketNavigation(
+          pd.PacketNavigation = new PacketNavigation(
               pd.PacketNavigation.TotalRecordLength,
               pd.PacketNavigation.OriginalPacketLength-headerLength,
               updatedCapturedLength,
@@ -188,9 +187,9 @@ namespace PacketData.Parser
               pd.PlcpInfo.ShortGuardInterval,
 
               // update the dot11 rate
-              ((float)dataRate) / 2.0f,
+              dataRate / 2.0f,
               // update the channel
-              (int)channelInfo,
+              channelInfo,
               pd.PlcpInfo.ChannelFrequencyMhz,
               pd.PlcpInfo.Turbo,
               pd.PlcpInfo.CckEncoding,
@@ -225,8 +224,7 @@ namespace PacketData.Parser
           // The fixed 20 here matches the bytes consumed above.
           int updatedCapturedLength = pd.PacketNavigation.CapturedPacketLength-20;
 
-          PacketDescriptor updatedDescriptor = pd;
-          updatedDescriptor.PacketNavigation = new PacketNavigation(
+          pd.PacketNavigation = new PacketNavigation(
               pd.PacketNavigation.TotalRecordLength,
               pd.PacketNavigation.OriginalPacketLength-20,
               updatedCapturedLength,
@@ -288,8 +286,7 @@ namespace PacketData.Parser
           int updatedParserOffSet = pd.PacketNavigation.ParserOffset + 20;
           int updatedCapturedLength = pd.PacketNavigation.CapturedPacketLength-20;
 
-          PacketDescriptor updatedDescriptor = pd;
-          updatedDescriptor.PacketNavigation = new PacketNavigation(
+          pd.PacketNavigation = new PacketNavigation(
               pd.PacketNavigation.TotalRecordLength,
               pd.PacketNavigation.OriginalPacketLength-20,
               updatedCapturedLength,
@@ -314,7 +311,7 @@ namespace PacketData.Parser
                   ArrayModule.Reverse(
                       ArrayModule.GetSubArray(bytes, 0, 2)));
           // The rate is in tenths of a megabit. A raw 540 gives 54.0.
-          float rate = ((float)rawRate)/10.0f;
+          float rate = rawRate/10.0f;
 
           int channel = bytes[2];
           int rssi = bytes[3];
@@ -393,9 +390,9 @@ namespace PacketData.Parser
           // get the rssi and add to the plcp info
           byte rssi = source.ReadBytes(1, EndiannessType.LittleEndian)[0];
 
-          byte channelNum = source.ReadBytes(1, EndiannessType.LittleEndian)[0];
+          byte rawRate = source.ReadBytes(1, EndiannessType.LittleEndian)[0];
           // The byte is divided by ten, so a raw 54 yields 5.4.
-          float rate = (float)channelNum/10.0f;
+          float rate = rawRate/10.0f;
 
           header = source.ReadBytes(5, EndiannessType.LittleEndian);
 
@@ -418,7 +415,7 @@ namespace PacketData.Parser
               pd.PlcpInfo.HtBonded,
               pd.PlcpInfo.HtSecondaryAbove,
 
-              (int)rssi,
+              rssi,
               pd.PlcpInfo.HtBandwidth,
               pd.PlcpInfo.HtShortGi,
               pd.PlcpInfo.HtGreenfield,
@@ -440,8 +437,7 @@ namespace PacketData.Parser
           // This 24 must stay equal to the bytes read above.
           int updatedCapturedLength = pd.PacketNavigation.CapturedPacketLength-24;
 
-          PacketDescriptor updatedDescriptor = pd;
-          updatedDescriptor.PacketNavigation = new PacketNavigation(
+          pd.PacketNavigation = new PacketNavigation(
               pd.PacketNavigation.TotalRecordLength,
               pd.PacketNavigation.OriginalPacketLength-24,
               updatedCapturedLength,
