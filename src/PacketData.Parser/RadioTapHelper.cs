@@ -132,8 +132,8 @@ namespace PacketData.Parser
 
         public static float extractHtDataRate(int bw, int htMcs, bool bonded, bool sgi, float existingRate)
         {
-            int streams = htMcs % 8;
-            int mcsIndex = htMcs >> 3;
+            int mcs = htMcs % 8;
+            int streams = htMcs >> 3;
             Tuple<float[,], float> tupleToUse;
             switch (bw)
             {
@@ -153,7 +153,7 @@ namespace PacketData.Parser
             {
                 return existingRate;
             }
-            return McsTable.GetSpeed(tupleToUse.Item1, streams, mcsIndex, sgi) * tupleToUse.Item2;
+            return McsTable.GetSpeed(tupleToUse.Item1, mcs, streams, sgi) * tupleToUse.Item2;
         }
 
         public static void extractHtMscIntoPd(RadioTapHeader rth, PacketDescriptor pd)
