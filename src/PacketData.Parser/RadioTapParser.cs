@@ -32,7 +32,7 @@ namespace PacketData.Parser
                 case RadioTapFields.NONE:
                     return rth;
                 case RadioTapFields.TSFT:
-                    // Unparsed fields are skipped by size and alignment; the second argument is
+                    // Unparsed fields are skipped by size and alignment; the third argument is
                     // the alignment, so a wrong value shifts all following fields.
                     return RadioTapHelper.skipBytesWithAlignment(source, 8, 8, rth);
                 case RadioTapFields.FLAGS:
@@ -92,7 +92,7 @@ namespace PacketData.Parser
         public static PacketData.Model.RadioTapHeader.RadioTapHeader parseRadioTapHeader(IByteReader source)
         {
             // Throw out version and padding
-            byte[] length = source.ReadBytes(2, PacketData.Model.Enum.EndiannessType.LittleEndian);
+            byte[] versionAndPadding = source.ReadBytes(2, PacketData.Model.Enum.EndiannessType.LittleEndian);
             // Read 2 bytes for length
             uint rthLength = ByteConverters.bytesToUInt32(source.ReadBytes(2, PacketData.Model.Enum.EndiannessType.LittleEndian));
             // Chained present words must be consumed before any field data, since fields start
